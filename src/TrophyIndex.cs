@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// One trophy row: title and a sprite that is dimmed until earned.
+/// </summary>
+public class TrophyIndex : MonoBehaviour
+{
+	public UILabel titleText;
+	public UISprite trophy;
+
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	
+	}
+}
