@@ -50,8 +50,6 @@ public class Effect : MonoBehaviour
 		{
 			if(effectLevel[i] != null && effectLevel[i + 1] != null)
 			{
-				// The last entry is never chosen on its own: a combo at or above it is shown with
-				// the second-to-last sprite. For thresholds 3, 6, 10, a combo of 12 shows entry 1.
 				if(effectLevel[i].combo <= combo
 					&& combo < effectLevel[i+1].combo
 					|| i == effectLevel.Count - 2 && effectLevel[i+1].combo <= combo)
@@ -62,7 +60,7 @@ public class Effect : MonoBehaviour
 						color.Reset();
 						color.enabled = false;
 						
-						sprite.spriteName = effectLevel[i].spriteName;
+						sprite.spriteName = effectLevel[combo < effectLevel[i+1].combo ? i : i + 1].spriteName;
 						
 						// Sizes the sprite to its atlas pixel size so it is not stretched.
 						sprite.gameObject.transform.localScale = new Vector3(sprite.outerUV.width * sprite.mainTexture.width, sprite.outerUV.height * sprite.mainTexture.height, sprite.gameObject.transform.localScale.z);

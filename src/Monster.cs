@@ -121,7 +121,7 @@ public class Monster : MonoBehaviour
 			attribute.active = true;
 			// Debug sets the last evolution stage: with 9 thresholds this is level 9, the index of
 			// the 10th texture, which counts as hatched.
-			attribute.level = MonsterData.attributeArray[id].wantExperienceArray.Length - 1;
+			attribute.level = MonsterData.attributeArray[id].wantExperienceArray.Length;
 		}
 
 		// 獲得Stage一致

@@ -109,8 +109,7 @@ public class RankingManager : MonoBehaviour
 		}
 		for( int h = 0; h < rankList.rankList.Length; ++h )
 		{
-			// Entries with zero points are skipped, but the row index h still counts them, so
-			// indexList[h] lines up with the entry only if no earlier entry was skipped.
+			// Entries with zero points are skipped; the row just added is the last of indexList.
 			if( rankList.rankList[h].point == 0 )
 				continue;
 			GameObject tempObj = Instantiate( indexOriginal.gameObject ) as GameObject;
@@ -122,18 +121,18 @@ public class RankingManager : MonoBehaviour
 
 			if( rankList.rankList[h] != null )
 			{
-				indexList[h].playerName.text = rankList.rankList[h].userName;
-				indexList[h].rank.text = (h+1).ToString()+"th";
-				indexList[h].date.text = rankList.rankList[h].insertTime;
-				indexList[h].point.text = rankList.rankList[h].point.ToString()+"pt";
-				indexList[h].country.text = rankList.rankList[h].countryCode;
-				indexList[h].countrySprite.spriteName = rankList.rankList[h].countryCode.ToLower();
+				indexList[indexList.Count - 1].playerName.text = rankList.rankList[h].userName;
+				indexList[indexList.Count - 1].rank.text = (h+1).ToString()+"th";
+				indexList[indexList.Count - 1].date.text = rankList.rankList[h].insertTime;
+				indexList[indexList.Count - 1].point.text = rankList.rankList[h].point.ToString()+"pt";
+				indexList[indexList.Count - 1].country.text = rankList.rankList[h].countryCode;
+				indexList[indexList.Count - 1].countrySprite.spriteName = rankList.rankList[h].countryCode.ToLower();
 			}
 
-			vecTemp = indexList[h].transform.localPosition;
+			vecTemp = indexList[indexList.Count - 1].transform.localPosition;
 			// Each row sits indexHeight lower: row 2 is at template y minus 180.
 			vecTemp.y = indexOriginal.transform.localPosition.y - (h * indexHeight);
-			indexList[h].transform.localPosition = vecTemp;
+			indexList[indexList.Count - 1].transform.localPosition = vecTemp;
 
 			vecTemp = cameraDragCollider.transform.localScale;
 			// The drag area grows one row height per row, starting from the height saved in Start.

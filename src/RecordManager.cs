@@ -126,7 +126,7 @@ public class RecordManager : MonoBehaviour
 			recordIndexList[h].transform.localPosition = tempVec;
 		}
 
-		UpdateCameraDragColliderHeight(recordIndexList.Count);
+		UpdateCameraDragColliderHeight(recordIndexList.Count, true);
 	}
 	void UpdateRecord()
 	{
@@ -214,7 +214,7 @@ public class RecordManager : MonoBehaviour
 			trophyIndexList[h].transform.localPosition = tempVec;
 		}
 
-		UpdateCameraDragColliderHeight(trophyIndexList.Count);
+		UpdateCameraDragColliderHeight(trophyIndexList.Count, false);
 	}
 	void AddTrophyIndex(string titleText, bool trophyFlag)
 	{
@@ -235,12 +235,11 @@ public class RecordManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only the active tab's collider is resized; both tabs build during Start while the record tab
-	/// is active, so the trophy count is also applied to the record collider.
+	/// Resizes the record list's collider, or the trophy list's one, to its row count.
 	/// </summary>
-	void UpdateCameraDragColliderHeight(int indexCount)
+	void UpdateCameraDragColliderHeight(int indexCount, bool recordFlag)
 	{
-		if( recordWindowFlag == true )
+		if( recordFlag )
 		{
 			tempVec = cameraDragCollider_record.transform.localScale;
 			// Height grows by the template's y scale for each row, starting from the record
@@ -251,7 +250,7 @@ public class RecordManager : MonoBehaviour
 		else
 		{
 			tempVec = cameraDragCollider_trophy.transform.localScale;
-			tempVec.y = cameraDragColliderDefHeight + indexCount * recordIndexOriginal.transform.localScale.y;
+			tempVec.y = cameraDragColliderDefHeight + indexCount * trophyIndexOriginal.transform.localScale.y;
 			cameraDragCollider_trophy.transform.localScale = tempVec;
 		}
 	}

@@ -65,9 +65,7 @@ public class Setting : MonoBehaviour
 	void ToggleNotification()
 	{
 		SaveData.instance.data.notificationFlag = !SaveData.instance.data.notificationFlag;
-		// Only the mute sprite is refreshed here; the notification mark follows on the next
-		// Update, which refreshes both each frame.
-		MuteButtonSpriteUpdate();
+		NotificationSpriteUpdate();
 	}
 	
 	void NotificationSpriteUpdate()

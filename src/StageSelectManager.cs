@@ -409,10 +409,9 @@ public class StageSelectManager : MonoBehaviour
 
             for (int i = 0; i < MonsterData.attributeArray.Length; ++i)
             {
-                // Hard stages are keyed as server numbers above 2000; this compares them against
-                // the raw stage number.
+                // Hard stages are keyed as server numbers above 2000, as GetStageNumberAsServer gives.
                 if (MonsterData.attributeArray[i].unlockStage > 2000
-                    && MonsterData.attributeArray[i].unlockStage == WorldManager.GetStageNumber())
+                    && MonsterData.attributeArray[i].unlockStage == WorldManager.GetStageNumberAsServer())
                 {
                     treasureFlag = true;
                 }
