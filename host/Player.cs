@@ -167,7 +167,7 @@ public class Player
 	/// </summary>
 	static Vector3 BlockPosition(int row, int col)
 	{
-		BlockManager manager = UnityEngine.Object.FindObjectOfType<BlockManager>();
+		BlockManager manager = (BlockManager)UnityEngine.Object.FindObjectOfType(typeof(BlockManager));
 		int y = Math.Clamp(row, 0, manager.blockTotalY - 1);
 		int x = Math.Clamp(col, 0, manager.blockTotalX - 1);
 		Vector3 point = manager.eyeCamera.WorldToScreenPoint(manager.blocks[y, x].transform.position);
@@ -270,7 +270,7 @@ public class Player
 
 	void Board()
 	{
-		BlockManager manager = UnityEngine.Object.FindObjectOfType<BlockManager>();
+		BlockManager manager = (BlockManager)UnityEngine.Object.FindObjectOfType(typeof(BlockManager));
 		if (manager == null || manager.blocks == null)
 		{
 			output.WriteLine("no board");

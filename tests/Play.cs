@@ -68,7 +68,7 @@ public class Play : IDisposable
 
 	public static T Get<T>() where T : UnityEngine.Object
 	{
-		return UnityEngine.Object.FindObjectOfType<T>();
+		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 	}
 
 	public GameObject Find(string path)
