@@ -109,7 +109,7 @@ public class LoginBonus : MonoBehaviour
 		window.Init();
 		
 		// A failed request does nothing, so the window stays hidden.
-		loginBonusOperation = JsonManager.Create("http://203.0.113.10:8080/gameweb/rest/user/checkUtil",
+		loginBonusOperation = JsonManager.Create(URL.UtilFlags,
 			LoginBonusFlagSuccess,
 			LoginBonusFlaggFailure,
 			"device_id", Global.deviceId, 

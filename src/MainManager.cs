@@ -66,6 +66,9 @@ public class MainManager : MonoBehaviour
 			public string string02;
 		}
 		public Ad[] adList;
+		// 広告ID / 広告の種類（Ad.state01）
+		public static class index { public const int BUTTON_02 = 5; }
+		public enum type { DIRECT_TAP, NEND }
 	}
 	/// <summary>
 	/// 広告リスト
@@ -178,6 +181,9 @@ public class MainManager : MonoBehaviour
 		
 		// インスタンス化
 		InitInstance();
+		Global.deviceId = Test.DEVICE_ID;
+		Global.country = Test.COUNTRY;
+		Global.mono = this;
 		// デバッグ
 		InitDebug();
 		
@@ -201,6 +207,8 @@ public class MainManager : MonoBehaviour
 		InitFirstLogin();
 		// ユーザーログインを送信
 		InitUserLogin();
+		// フェイスブックの初期化
+		InitFacebook();
 		
 	}
 	
@@ -429,7 +437,7 @@ public class MainManager : MonoBehaviour
 		// デバイスIDを需要する場合の処理
 		if (string.IsNullOrEmpty(SaveData.instance.data.deviceId)) {
 			// JSON通信を受け取る
-			JsonOperation.Json<UserStatus> json = userStatusOperation.GetJson<UserStatus> ();
+			UserStatus json = userStatusOperation.GetJson<UserStatus> ();
 			if (json != null) {
 				SaveData.instance.data.user_id = json.user_id;
 				SaveData.instance.data.deviceId = json.deviceId;
@@ -439,7 +447,7 @@ public class MainManager : MonoBehaviour
 		}
 		sendUserStatus = false;
 		// JSON通信を受け取る
-		JsonOperation.Json<UserStatus> json2 = userStatusOperation.GetJson<UserStatus>();
+		UserStatus json2 = userStatusOperation.GetJson<UserStatus>();
 		// ステージ情報同期処理
 		if (json2 == null) {
 			return;

@@ -268,7 +268,7 @@ public class StageModeManager : GameManager
 			// the star count directly, values over 2000 to the star count plus 2000. The
 			// monsters.Count check keeps the index inside the save data when it holds fewer
 			// entries than the attribute table.
-			if(WorldManager.worldMode == WorldManager.WorldMode.CalamityDragons)
+			if(WorldManager.worldMode == WorldManager.Mode.Normal)
 			{
 				for(int i = 0; i < MonsterData.attributeArray.Length; i++)
 				{
@@ -583,9 +583,9 @@ public class StageModeManager : GameManager
 	
 	void Retry()
 	{
-		// Every 20th stage in CalamityDragons mode needs a total dragon rarity. Example: stage 40
+		// Every 20th stage in Normal mode needs a total dragon rarity. Example: stage 40
 		// reads wantRaritys[1].
-		if(WorldManager.worldMode == WorldManager.WorldMode.CalamityDragons && WorldManager.GetStageNumber() % 20 == 0)
+		if(WorldManager.worldMode == WorldManager.Mode.Normal && WorldManager.GetStageNumber() % 20 == 0)
 		{
 			int wantRarity = StageSelectManager.wantRaritys[WorldManager.GetStageNumber() / 20 - 1];
 			if(MonsterManager.monstersRarityTotal < wantRarity)
@@ -959,7 +959,7 @@ public class StageModeManager : GameManager
 
 				if(blockManager.blocks[randomY,randomX].releaseFlag || !blockManager.blockAttributeList[blockManager.blocks[randomY,randomX].type].releasePossible)return;//消すブロックじゃない場合
 
-				blockManager.blocks[randomY,randomX].TypeChangeTweenStart(BlockAttribute.Type.dragon);
+				blockManager.blocks[randomY,randomX].TypeChangeTweenStart((int)BlockManager.Type.SameColorRelease);
 
 				//消えるパーティクル
 				hammerParticle.transform.position = blockManager.blocks[randomY,randomX].transform.position;

@@ -1,0 +1,22 @@
+// Stand-in for the nend icon-ad plug-in: the spot where its icon ad shows; prints and counts Create.
+using System;
+
+namespace ObveZa.Android.Ad
+{
+	public class NendAdIconTarget : UnityEngine.MonoBehaviour
+	{
+		/// <summary>
+		/// Calls of Create.
+		/// </summary>
+		public static int count;
+
+		/// <summary>
+		/// Shows the icon ad at this object.
+		/// </summary>
+		public void Create()
+		{
+			count++;
+			Console.Out.WriteLine("[ad] NendAdIconTarget.Create " + name);
+		}
+	}
+}
