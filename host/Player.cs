@@ -71,9 +71,17 @@ public class Player
 			}
 			break;
 		case "swap":
+			if (NoBoard())
+			{
+				break;
+			}
 			Swap(int.Parse(words[1]), int.Parse(words[2]), words[3]);
 			break;
 		case "tap":
+			if (words.Length > 2 && NoBoard())
+			{
+				break;
+			}
 			Vector3 position = words.Length > 2 ? BlockPosition(int.Parse(words[1]), int.Parse(words[2])) : new Vector3(Screen.width / 2, Screen.height / 2, 0);
 			Mouse(position, true, true, false);
 			Mouse(position, false, false, true);
@@ -268,14 +276,24 @@ public class Player
 		return o.GetComponent<Window>() != null && o.transform.localScale.y > 0.5f;
 	}
 
-	void Board()
+	bool NoBoard()
 	{
 		BlockManager manager = (BlockManager)UnityEngine.Object.FindObjectOfType(typeof(BlockManager));
 		if (manager == null || manager.blocks == null)
 		{
 			output.WriteLine("no board");
+			return true;
+		}
+		return false;
+	}
+
+	void Board()
+	{
+		if (NoBoard())
+		{
 			return;
 		}
+		BlockManager manager = (BlockManager)UnityEngine.Object.FindObjectOfType(typeof(BlockManager));
 		output.WriteLine("type:colour, row 0 at the top");
 		for (int y = 0; y < manager.blockTotalY; y++)
 		{

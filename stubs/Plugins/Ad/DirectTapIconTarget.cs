@@ -16,7 +16,7 @@ namespace ObveZa.Android.Ad
 		public void Create()
 		{
 			count++;
-			Console.Out.WriteLine("[ad] DirectTapIconTarget.Create " + name);
+			UnityEngine.Engine.Out.WriteLine("[ad] DirectTapIconTarget.Create " + name);
 		}
 	}
 }

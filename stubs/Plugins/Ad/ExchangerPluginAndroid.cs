@@ -16,7 +16,7 @@ namespace ObveZa.Android.Ad
 		public static void ShowFullScreen(bool a, bool b)
 		{
 			count++;
-			Console.Out.WriteLine("[ad] ExchangerPluginAndroid.ShowFullScreen " + a + " " + b);
+			UnityEngine.Engine.Out.WriteLine("[ad] ExchangerPluginAndroid.ShowFullScreen " + a + " " + b);
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace ObveZa.Android.Ad
 		public void AutoShowCreate()
 		{
 			count++;
-			Console.Out.WriteLine("[ad] InterstitialAdManager.AutoShowCreate");
+			UnityEngine.Engine.Out.WriteLine("[ad] InterstitialAdManager.AutoShowCreate");
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace ObveZa.Android.Ad
 		public static void DestroyAd()
 		{
 			count++;
-			Console.Out.WriteLine("[ad] MediationAdManager.DestroyAd");
+			UnityEngine.Engine.Out.WriteLine("[ad] MediationAdManager.DestroyAd");
 		}
 	}
 }

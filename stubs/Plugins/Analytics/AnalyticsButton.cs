@@ -20,7 +20,7 @@ namespace ObveZa.Android.Analytics
 		{
 			count++;
 			last = category + "/" + action + "/" + label;
-			Console.Out.WriteLine("[analytics] event " + last);
+			UnityEngine.Engine.Out.WriteLine("[analytics] event " + last);
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace ObveZa.Android.Analytics
 		{
 			count++;
 			lastPage = page;
-			Console.Out.WriteLine("[analytics] page " + page);
+			UnityEngine.Engine.Out.WriteLine("[analytics] page " + page);
 		}
 	}
 }

@@ -47,26 +47,26 @@ namespace ObveZa.Android
 		{
 			count++;
 			isShowing = true;
-			Console.Out.WriteLine("[android] back-key dialog: " + title + " / " + message + " [" + positiveText + "] [" + negativeText + "] [" + neutralText + "]");
+			UnityEngine.Engine.Out.WriteLine("[android] back-key dialog: " + title + " / " + message + " [" + positiveText + "] [" + negativeText + "] [" + neutralText + "]");
 		}
 
 		public void PressPositive()
 		{
 			isShowing = false;
-			Console.Out.WriteLine("[android] back-key dialog: " + positiveText);
+			UnityEngine.Engine.Out.WriteLine("[android] back-key dialog: " + positiveText);
 			Application.Quit();
 		}
 
 		public void PressNegative()
 		{
 			isShowing = false;
-			Console.Out.WriteLine("[android] back-key dialog: " + negativeText);
+			UnityEngine.Engine.Out.WriteLine("[android] back-key dialog: " + negativeText);
 		}
 
 		public void PressNeutral()
 		{
 			isShowing = false;
-			Console.Out.WriteLine("[android] back-key dialog: " + neutralText);
+			UnityEngine.Engine.Out.WriteLine("[android] back-key dialog: " + neutralText);
 			if (neutralGameObject != null && !string.IsNullOrEmpty(neutralMethod))
 			{
 				neutralGameObject.SendMessage(neutralMethod, SendMessageOptions.DontRequireReceiver);

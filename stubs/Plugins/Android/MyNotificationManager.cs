@@ -28,14 +28,14 @@ namespace ObveZa.Android
 			count++;
 			lastId = id;
 			lastDelay = delay;
-			Console.Out.WriteLine("[notification] SetOneTimeNotificationFromApp " + id + " " + delay);
+			UnityEngine.Engine.Out.WriteLine("[notification] SetOneTimeNotificationFromApp " + id + " " + delay);
 		}
 
 		public void Init(bool value)
 		{
 			initCount++;
 			lastInit = value;
-			Console.Out.WriteLine("[notification] Init " + value);
+			UnityEngine.Engine.Out.WriteLine("[notification] Init " + value);
 		}
 	}
 }

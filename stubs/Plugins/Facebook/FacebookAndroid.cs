@@ -14,7 +14,7 @@ public static class FacebookAndroid
 	public static void init()
 	{
 		initCount++;
-		Console.Out.WriteLine("[facebook] init");
+		UnityEngine.Engine.Out.WriteLine("[facebook] init");
 	}
 
 	public static void showDialog(string dialogType, Dictionary<string, string> parameters)
@@ -25,7 +25,7 @@ public static class FacebookAndroid
 		{
 			link = parameters["link"];
 		}
-		Console.Out.WriteLine("[facebook] showDialog " + dialogType + " " + link);
+		UnityEngine.Engine.Out.WriteLine("[facebook] showDialog " + dialogType + " " + link);
 		string url = link + "?post_id=" + count;
 		FacebookManager.OnDialogCompleted(url);
 	}

@@ -10,7 +10,7 @@ public static class FacebookManager
 
 	internal static void OnDialogCompleted(string url)
 	{
-		Console.Out.WriteLine("[facebook] posted " + url);
+		UnityEngine.Engine.Out.WriteLine("[facebook] posted " + url);
 		if (dialogCompletedWithUrlEvent != null)
 		{
 			dialogCompletedWithUrlEvent(url);

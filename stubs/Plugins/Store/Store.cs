@@ -21,7 +21,7 @@ public static class Store
 		count++;
 		lastProductId = productId;
 		bool result = productId != null && paid.Contains(productId);
-		Console.Out.WriteLine("[store] Purchase " + productId + (result ? " paid" : " unpaid"));
+		UnityEngine.Engine.Out.WriteLine("[store] Purchase " + productId + (result ? " paid" : " unpaid"));
 		return result;
 	}
 
