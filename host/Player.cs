@@ -56,7 +56,7 @@ public class Player
 			Frames(int.Parse(words[1]));
 			break;
 		case "click":
-			if ((target = Find(words[1])) != null)
+			if ((target = Find(words[1])) != null && Touchable(target))
 			{
 				target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 				target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
@@ -215,6 +215,20 @@ public class Player
 		return found;
 	}
 
+	/// <summary>
+	/// NGUI's camera touches an object through its collider: one that is switched off takes no touch.
+	/// </summary>
+	bool Touchable(GameObject target)
+	{
+		Collider collider = target.GetComponent<Collider>();
+		if (collider != null && !collider.enabled)
+		{
+			output.WriteLine(PathOf(target) + " takes no touch");
+			return false;
+		}
+		return true;
+	}
+
 	void Show(string path)
 	{
 		output.WriteLine("scene: " + Application.loadedLevelName);
@@ -237,7 +251,7 @@ public class Player
 				line.Append(" \"" + (label.text ?? "").Replace("\n", "\\n") + "\"");
 			}
 			UISprite sprite = o.GetComponent<UISprite>();
-			if (sprite != null)
+			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
 			{
 				line.Append(" [" + sprite.spriteName + "]");
 			}
@@ -245,6 +259,11 @@ public class Player
 			if (widget != null && widget.alpha < 1)
 			{
 				line.Append(" alpha " + widget.alpha.ToString("0.##"));
+			}
+			UIPanel panel = o.GetComponent<UIPanel>();
+			if (panel != null && panel.alpha < 1)
+			{
+				line.Append(" panel alpha " + panel.alpha.ToString("0.##"));
 			}
 			if (o.GetComponent<TouchMessage>() != null)
 			{
