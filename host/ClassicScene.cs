@@ -28,7 +28,7 @@ public static partial class Scenes
 		UISprite clearLogo = Build.Sprite(root, "ClearLogo", "logo_level_up");
 		clearLogo.transform.localPosition = new Vector3(0, 800, -50);
 		manager.ClearLogo = clearLogo.gameObject;
-		manager.levelUpScore = new int[] { 100, 200, 300, 400, 500 };
+		manager.levelUpScore = new int[] { 300, 500, 700, 900, 1100 };
 		manager.levelUpAddTimerSpeed = 0.5f;
 		manager.maxTimerSpeed = 5;
 

@@ -21,7 +21,7 @@ public static partial class Scenes
 		GameObject managerObject = Build.Object("StageModeManager", root, false);
 		StageModeManager manager = StageParts.Add<StageModeManager>(managerObject);
 
-		// header: stage number, moves left, score
+		// header: stage number and moves left
 		GameObject header = Build.Object("Header", root);
 		header.transform.localPosition = new Vector3(0, 370, 0);
 		StageParts.At(Build.Label(header, "StageTitle", "Stage"), -200, 0);
@@ -142,6 +142,7 @@ public static partial class Scenes
 		Build.Send(lifeButton, lifeButton.gameObject, "OpenBuyWindow");
 		// Both tool buttons stop the board when they open their buy window; closing it resumes.
 		manager.hammerIcon = StageParts.NewBuyButton(root, hammerButton.gameObject, "HammerBuyWindow", ProductList.SWORD_3X, managerObject, "BuySuccessHammer", "Buy 3 swords?", managerObject);
+		// StageModeManager has no success method for rainbows, so that purchase names none.
 		manager.rainbowButton = StageParts.NewBuyButton(root, rainbowButton.gameObject, "RainbowBuyWindow", ProductList.RAINBOW_3X, null, null, "Buy 3 rainbows?", managerObject);
 
 		Tutorial tutorial = StageParts.Add<Tutorial>(Build.Object("Tutorial", root));

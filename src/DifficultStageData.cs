@@ -131,7 +131,7 @@ public static class DifficultStageData
 		"111111111";
 
 	/// <summary>
-	/// 色数, 手数, クリアブロック上限, クリアブロックA, B, C, 色1..6, 盤面
+	/// One line per stage, as in StageData.
 	/// </summary>
 	public static string[] data = new string[]
 	{

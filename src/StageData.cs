@@ -5,11 +5,12 @@
 /// row by row from the top, read by BlockManager.CreateBlocks:
 ///   '0' normal block, '1'/'2' normal block on a plate of life 1/2
 ///   '3' hinder, '4'/'5' hinder on a plate of life 1/2
-///   'd' hinder that turns into a hinder when broken, 'e'/'f' the same on a plate of life 1/2
+///   'd' two-hit hinder (breaks into a hinder), 'e'/'f' the same on a plate of life 1/2
 ///   '6' lock, '7'/'8' lock on a plate of life 1/2
-///   'a'/'b'/'c' clear block A/B/C already on the board (counted on top of DataOffset.ClearBlockA..C)
-///   'g' hole (wall), '*' covered cell, 'h' box (breaks into a same-colour block),
-///   'j' random box, ' ' empty (filled at the start)
+///   'a'/'b'/'c' clear block A/B/C on the board at the start (added to ClearBlockA..C, which
+///   count those still to drop in); a clear block leaves when it reaches the bottom
+///   'g' hole (no cell; blocks fall past it), '*' covered cell (blocks fall past it),
+///   'h' box (breaks into a colour bomb), 'j' random box, ' ' empty (filled at the start)
 /// Plates, clear blocks still to drop and colour goals are the stage's goals; it is cleared when
 /// none is left.
 /// </summary>
@@ -203,7 +204,8 @@ public static class StageData
 		"111111111";
 
 	/// <summary>
-	/// 色数, 手数, クリアブロック上限, クリアブロックA, B, C, 色1..6, 盤面
+	/// One line per stage: colours, moves, clear-block cap, clear blocks A/B/C to drop, colour
+	/// goals 1..6, layout.
 	/// </summary>
 	public static string[] data = new string[]
 	{
