@@ -258,7 +258,8 @@ static class HomeKit
 		UISprite filterSprite = Build.Sprite(filter, "Sprite", "white");
 		filterSprite.color = new Color(0, 0, 0, 0.5f);
 
-		GameObject bonusObject = Build.Object("LoginBonus", parent);
+		// Inactive until ModeSelectManager.InitLoginBonus wakes it from the second login on.
+		GameObject bonusObject = Build.Object("LoginBonus", parent, false);
 		LoginBonus bonus = bonusObject.AddComponent<LoginBonus>();
 		bonus.Filter = filter;
 		modeSelect.loginBonusWindow = bonus;

@@ -14,7 +14,7 @@ public static partial class Scenes
 		GameObject main = Build.Object("Main", null, false);
 		main.AddComponent<UIRoot>();
 		main.AddComponent<NGUIUtilScalableUIRoot>();
-		main.AddComponent<AudioSource>();
+		main.AddComponent<AudioSource>().loop = true;
 		SaveData saveData = main.AddComponent<SaveData>();
 		MainManager mainManager = main.AddComponent<MainManager>();
 		SceneManager2 sceneManager = main.AddComponent<SceneManager2>();
