@@ -12,20 +12,20 @@ using Xunit;
 /// </summary>
 public class Play : IDisposable
 {
-	static readonly int port = StartServer();
+	static readonly int port = Program.FreePort();
 	public readonly StringWriter output = new StringWriter();
 	public readonly Player player;
 	public readonly string dataPath;
 
-	static int StartServer()
+	/// <summary>
+	/// Boots the game; the server starts empty unless keepServer keeps what it holds.
+	/// </summary>
+	public Play(bool debugFlag = false, bool clearFlag = false, string dataPath = null, bool keepServer = false)
 	{
-		int free = Program.FreePort();
-		GameServer.Start(free);
-		return free;
-	}
-
-	public Play(bool debugFlag = false, bool clearFlag = false, string dataPath = null)
-	{
+		if (!keepServer)
+		{
+			GameServer.Start(port);
+		}
 		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
 		this.dataPath = dataPath ?? Directory.CreateTempSubdirectory("game-test-").FullName;
 		Environment.SetEnvironmentVariable("GAME_DATA", this.dataPath);
