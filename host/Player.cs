@@ -258,12 +258,12 @@ public class Player
 			UIWidget widget = o.GetComponent<UIWidget>();
 			if (widget != null && widget.alpha < 1)
 			{
-				line.Append(" alpha " + (widget.alpha == 0 ? 0 : widget.alpha).ToString("0.##"));
+				line.Append(" alpha " + Mathf.Clamp01(widget.alpha).ToString("0.##"));
 			}
 			UIPanel panel = o.GetComponent<UIPanel>();
 			if (panel != null && panel.alpha < 1)
 			{
-				line.Append(" panel alpha " + (panel.alpha == 0 ? 0 : panel.alpha).ToString("0.##"));
+				line.Append(" panel alpha " + Mathf.Clamp01(panel.alpha).ToString("0.##"));
 			}
 			if (o.GetComponent<TouchMessage>() != null)
 			{
