@@ -1,4 +1,4 @@
-// Stand-in for the maker's JsonManager: makes the JSON requests the game sends to its web server.
+// The JSON request factory of the ObveZa library part: makes the requests the game sends to its web server.
 using System;
 
 namespace ObveZa.MonoBehaviour.WWW.Json

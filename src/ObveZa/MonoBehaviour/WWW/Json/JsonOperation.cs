@@ -1,4 +1,4 @@
-// Stand-in for the maker's JsonOperation: one form POST to the game's web server and its JSON answer.
+// One JSON request of the ObveZa library part: a form POST to the game's web server and its JSON answer.
 using System;
 using System.Collections;
 using System.Collections.Generic;
