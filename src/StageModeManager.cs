@@ -915,8 +915,8 @@ public class StageModeManager : GameManager
 		else
 		{
 			rainbowButton.OpenBuyWindow();
+			Stop();
 		}
-		Stop();
 	}
 
 	void UpdateRainbow()
