@@ -46,6 +46,27 @@ public static class Build
 	}
 
 	/// <summary>
+	/// Places the component's object at x, y under its parent.
+	/// </summary>
+	public static T At<T>(T component, float x, float y) where T : Component
+	{
+		component.transform.localPosition = new Vector3(x, y, 0);
+		return component;
+	}
+
+	/// <summary>
+	/// A closed MessageWindow (its object inactive) with a background and a Text label.
+	/// </summary>
+	public static MessageWindow MessageWindow(GameObject parent, string name)
+	{
+		GameObject window = Object(name, parent, false);
+		MessageWindow message = window.AddComponent<MessageWindow>();
+		Sprite(window, "Background", "window");
+		message.textMesh = Label(window, "Text");
+		return message;
+	}
+
+	/// <summary>
 	/// A button: on click it sends the method (with its parameter) to the target and then loads
 	/// the next scene, when given.
 	/// </summary>

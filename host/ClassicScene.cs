@@ -16,8 +16,8 @@ public static partial class Scenes
 
 		GameObject header = Build.Object("Header", root);
 		header.transform.localPosition = new Vector3(0, 370, 0);
-		StageParts.At(Build.Label(header, "LevelTitle", "Level"), -200, 0);
-		manager.levelLabel = StageParts.At(Build.Label(header, "levelLabel", "1"), -140, 0);
+		Build.At(Build.Label(header, "LevelTitle", "Level"), -200, 0);
+		manager.levelLabel = Build.At(Build.Label(header, "levelLabel", "1"), -140, 0);
 
 		TimeGauge timeGauge = StageParts.NewTimeGauge(root, 100, 2);
 		BlockManager blockManager = BuildBoard(root, timeGauge);
@@ -34,15 +34,15 @@ public static partial class Scenes
 
 		Window resultInner;
 		ResultWindow resultWindow = StageParts.NewResultWindow(root, manager, out resultInner);
-		TouchMessage retry = StageParts.At(Build.Button(resultInner.gameObject, "RetryButton", null, null, null, "Classic"), -80, -120, "Retry");
+		TouchMessage retry = StageParts.Captioned(Build.Button(resultInner.gameObject, "RetryButton", null, null, null, "Classic"), -80, -120, "Retry");
 		resultWindow.retryLogo = retry.transform.FindChild("Sprite").GetComponent<UISprite>();
 		resultWindow.retryLogo.spriteName = "logo_19";
-		TouchMessage back = StageParts.At(Build.Button(resultInner.gameObject, "BackButton", null, null, null, "Home"), 80, -120, "Back");
+		TouchMessage back = StageParts.Captioned(Build.Button(resultInner.gameObject, "BackButton", null, null, null, "Home"), 80, -120, "Back");
 		resultInner.tweenInvisibleObjects.Add(retry.gameObject);
 		resultInner.tweenInvisibleObjects.Add(back.gameObject);
 
 		Window menu = StageParts.NewMenu(root, managerObject);
-		TouchMessage menuBack = StageParts.At(Build.Button(menu.gameObject, "BackButton", null, null, null, "Home"), 0, -60, "Back");
+		TouchMessage menuBack = StageParts.Captioned(Build.Button(menu.gameObject, "BackButton", null, null, null, "Home"), 0, -60, "Back");
 		menu.tweenInvisibleObjects.Add(menuBack.gameObject);
 
 		StageParts.SetGame(manager, blockManager, resultWindow, menu, timeGauge, score, effect);

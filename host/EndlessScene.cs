@@ -20,19 +20,19 @@ public static partial class Scenes
 		BlockManager blockManager = BuildBoard(root, timeGauge);
 		Score score = StageParts.NewScore(root);
 		Effect effect = StageParts.NewEffect(root);
-		StageParts.At(Build.Button(root, "ResultButton", managerObject, "OpenResult"), 0, -330, "Result");
+		StageParts.Captioned(Build.Button(root, "ResultButton", managerObject, "OpenResult"), 0, -330, "Result");
 
 		Window resultInner;
 		ResultWindow resultWindow = StageParts.NewResultWindow(root, manager, out resultInner);
-		TouchMessage close = StageParts.At(Build.Button(resultInner.gameObject, "CloseButton", managerObject, "CloseResult"), -80, -120, "Close");
+		TouchMessage close = StageParts.Captioned(Build.Button(resultInner.gameObject, "CloseButton", managerObject, "CloseResult"), -80, -120, "Close");
 		resultWindow.retryLogo = close.transform.FindChild("Sprite").GetComponent<UISprite>();
 		resultWindow.retryLogo.spriteName = "logo_close";
-		TouchMessage back = StageParts.At(Build.Button(resultInner.gameObject, "BackButton", null, null, null, "Home"), 80, -120, "Back");
+		TouchMessage back = StageParts.Captioned(Build.Button(resultInner.gameObject, "BackButton", null, null, null, "Home"), 80, -120, "Back");
 		resultInner.tweenInvisibleObjects.Add(close.gameObject);
 		resultInner.tweenInvisibleObjects.Add(back.gameObject);
 
 		Window menu = StageParts.NewMenu(root, managerObject);
-		TouchMessage menuBack = StageParts.At(Build.Button(menu.gameObject, "BackButton", null, null, null, "Home"), 0, -60, "Back");
+		TouchMessage menuBack = StageParts.Captioned(Build.Button(menu.gameObject, "BackButton", null, null, null, "Home"), 0, -60, "Back");
 		menu.tweenInvisibleObjects.Add(menuBack.gameObject);
 
 		StageParts.SetGame(manager, blockManager, resultWindow, menu, timeGauge, score, effect);

@@ -22,11 +22,11 @@ public static partial class Scenes
 		// Energy and coins at the top; the drop items fly to their icons.
 		GameObject header = Build.Object("Header", root);
 		header.transform.localPosition = new Vector3(0, 360, 0);
-		UISprite energyIcon = HomeKit.At(Build.Sprite(header, "EnergyIcon", "soul"), -200, 0);
-		modeSelect.energyPoint = HomeKit.At(Build.Label(header, "EnergyPoint", "0"), -150, 0);
-		UISprite coinIcon = HomeKit.At(Build.Sprite(header, "CoinIcon", "coin"), 60, 0);
+		UISprite energyIcon = Build.At(Build.Sprite(header, "EnergyIcon", "soul"), -200, 0);
+		modeSelect.energyPoint = Build.At(Build.Label(header, "EnergyPoint", "0"), -150, 0);
+		UISprite coinIcon = Build.At(Build.Sprite(header, "CoinIcon", "coin"), 60, 0);
 		modeSelect.coinText = new List<UILabel>();
-		modeSelect.coinText.Add(HomeKit.At(Build.Label(header, "CoinText", "0"), 110, 0));
+		modeSelect.coinText.Add(Build.At(Build.Label(header, "CoinText", "0"), 110, 0));
 
 		// Touch mode: Infomation opens a dragon's window, Energy feeds it Soul.
 		GameObject touchMode = Build.Object("TouchMode", root);
@@ -70,7 +70,7 @@ public static partial class Scenes
 		modeSelect.dropItemOriginal = dropItem;
 
 		// The dragon windows.
-		MessageWindow infomation = HomeKit.NewWindow(root, "InfomationWindow");
+		MessageWindow infomation = Build.MessageWindow(root, "InfomationWindow");
 		HomeKit.CloseButton(infomation, "CloseButton", "x");
 		HomeKit.CloseButton(infomation, "OkButton", "OK");
 		monsterManager.infomationWindow = infomation;
@@ -80,15 +80,15 @@ public static partial class Scenes
 		// Settings: the open button stays out of the window, whose buttons talk to Setting.
 		GameObject settingObject = Build.Object("Setting", root);
 		Setting setting = settingObject.AddComponent<Setting>();
-		HomeKit.At(HomeKit.Labelled(Build.Button(settingObject, "SettingButton", settingObject, "Open"), "Setting"), 200, 360);
-		MessageWindow settingWindow = HomeKit.NewWindow(settingObject, "SettingWindow");
+		Build.At(HomeKit.Labelled(Build.Button(settingObject, "SettingButton", settingObject, "Open"), "Setting"), 200, 360);
+		MessageWindow settingWindow = Build.MessageWindow(settingObject, "SettingWindow");
 		settingWindow.text = "Setting";
 		setting.window = settingWindow;
-		setting.soundLabel = HomeKit.At(Build.Sprite(settingWindow.gameObject, "SoundLabel"), -80, 60);
-		TouchMessage sound = HomeKit.At(Build.Button(settingWindow.gameObject, "SoundButton", settingObject, "ToggleMute"), 100, 60);
+		setting.soundLabel = Build.At(Build.Sprite(settingWindow.gameObject, "SoundLabel"), -80, 60);
+		TouchMessage sound = Build.At(Build.Button(settingWindow.gameObject, "SoundButton", settingObject, "ToggleMute"), 100, 60);
 		setting.SoundCheckSprite = Build.Sprite(sound.gameObject, "SoundCheckSprite", "check");
-		setting.notificationLabel = HomeKit.At(Build.Sprite(settingWindow.gameObject, "NotificationLabel"), -80, -20);
-		TouchMessage notice = HomeKit.At(Build.Button(settingWindow.gameObject, "NotificationButton", settingObject, "ToggleNotification"), 100, -20);
+		setting.notificationLabel = Build.At(Build.Sprite(settingWindow.gameObject, "NotificationLabel"), -80, -20);
+		TouchMessage notice = Build.At(Build.Button(settingWindow.gameObject, "NotificationButton", settingObject, "ToggleNotification"), 100, -20);
 		setting.NotificationCheckSprite = Build.Sprite(notice.gameObject, "NotificationCheckSprite", "check");
 		TouchMessage settingClose = HomeKit.Labelled(Build.Button(settingWindow.gameObject, "CloseButton", settingObject, "Close"), "Close");
 		settingWindow.buttons.Add(settingClose.gameObject);
@@ -115,12 +115,6 @@ public static partial class Scenes
 /// </summary>
 static class HomeKit
 {
-	public static T At<T>(T component, float x, float y) where T : Component
-	{
-		component.transform.localPosition = new Vector3(x, y, 0);
-		return component;
-	}
-
 	/// <summary>
 	/// Gives a button a Label child and returns it.
 	/// </summary>
@@ -135,19 +129,7 @@ static class HomeKit
 	/// </summary>
 	public static TouchMessage SceneButton(GameObject parent, string name, string text, string scene, float x)
 	{
-		return At(Labelled(Build.Button(parent, name, null, null, null, scene), text), x, 0);
-	}
-
-	/// <summary>
-	/// A closed MessageWindow (its object inactive) with a background and a Text label.
-	/// </summary>
-	public static MessageWindow NewWindow(GameObject parent, string name)
-	{
-		GameObject window = Build.Object(name, parent, false);
-		MessageWindow message = window.AddComponent<MessageWindow>();
-		Build.Sprite(window, "Background", "window");
-		message.textMesh = Build.Label(window, "Text");
-		return message;
+		return Build.At(Labelled(Build.Button(parent, name, null, null, null, scene), text), x, 0);
 	}
 
 	/// <summary>
@@ -168,7 +150,7 @@ static class HomeKit
 		TouchMessage button = Build.Button(parent, name, modeSelect, "SetTouchModeActive", name);
 		Build.Send(button, monsterManager, "SetTouchMode", mode);
 		Build.Label(button.gameObject, "Label", mode);
-		At(button, x, 0);
+		Build.At(button, x, 0);
 		UISprite sprite = button.gameObject.AddComponent<UISprite>();
 		sprite.spriteName = "bt_" + mode.ToLower();
 		return sprite;
@@ -191,9 +173,9 @@ static class HomeKit
 		monster.descriptionEnList = new List<string>();
 		monster.sprite = Build.Sprite(gameObject, "Sprite");
 		Build.Sprite(gameObject, "LevelGaugeBase", "gauge_base").transform.localPosition = new Vector3(0, -50, 0);
-		monster.levelGauge = At(Build.Sprite(gameObject, "LevelGauge", "gauge"), 0, -50).gameObject;
-		monster.levelLabel = At(Build.Label(gameObject, "LevelLabel"), -30, -65);
-		monster.rarityLabel = At(Build.Label(gameObject, "RarityLabel"), 30, -65);
+		monster.levelGauge = Build.At(Build.Sprite(gameObject, "LevelGauge", "gauge"), 0, -50).gameObject;
+		monster.levelLabel = Build.At(Build.Label(gameObject, "LevelLabel"), -30, -65);
+		monster.rarityLabel = Build.At(Build.Label(gameObject, "RarityLabel"), 30, -65);
 		return monster;
 	}
 
@@ -205,17 +187,17 @@ static class HomeKit
 	{
 		GameObject holder = Build.Object("MonsterInfoWindow", parent);
 		MonsterInfoWindow info = holder.AddComponent<MonsterInfoWindow>();
-		MessageWindow window = NewWindow(holder, "Window");
+		MessageWindow window = Build.MessageWindow(holder, "Window");
 		info.window = window;
 		GameObject w = window.gameObject;
-		info.monsterNameLabel = At(Build.Label(w, "MonsterNameLabel"), 0, 200);
-		info.monsterSprite = At(Build.Sprite(w, "MonsterSprite"), 0, 100);
-		info.levelLabel = At(Build.Label(w, "LevelLabel"), 0, 0);
-		info.expLabel = At(Build.Label(w, "ExpLabel"), 0, -30);
-		info.rarityLabel = At(Build.Label(w, "RarityLabel"), 0, -60);
+		info.monsterNameLabel = Build.At(Build.Label(w, "MonsterNameLabel"), 0, 200);
+		info.monsterSprite = Build.At(Build.Sprite(w, "MonsterSprite"), 0, 100);
+		info.levelLabel = Build.At(Build.Label(w, "LevelLabel"), 0, 0);
+		info.expLabel = Build.At(Build.Label(w, "ExpLabel"), 0, -30);
+		info.rarityLabel = Build.At(Build.Label(w, "RarityLabel"), 0, -60);
 		info.descriptionLabel = window.textMesh;
-		info.prevButton = At(Labelled(Build.Button(w, "PrevButton", holder, "OpenPrev"), "<"), -180, 100).gameObject;
-		info.nextButton = At(Labelled(Build.Button(w, "NextButton", holder, "OpenNext"), ">"), 180, 100).gameObject;
+		info.prevButton = Build.At(Labelled(Build.Button(w, "PrevButton", holder, "OpenPrev"), "<"), -180, 100).gameObject;
+		info.nextButton = Build.At(Labelled(Build.Button(w, "NextButton", holder, "OpenNext"), ">"), 180, 100).gameObject;
 		CloseButton(window, "CloseButton", "Close");
 		return info;
 	}
@@ -225,9 +207,9 @@ static class HomeKit
 	/// </summary>
 	public static void NewShop(GameObject parent, MonsterManager monsterManager, ModeSelectManager modeSelect)
 	{
-		MessageWindow shop = NewWindow(parent, "ShopWindow");
+		MessageWindow shop = Build.MessageWindow(parent, "ShopWindow");
 		shop.text = "Shop";
-		modeSelect.coinText.Add(At(Build.Label(shop.gameObject, "CoinText", "0"), 0, 150));
+		modeSelect.coinText.Add(Build.At(Build.Label(shop.gameObject, "CoinText", "0"), 0, 150));
 		CloseButton(shop, "CloseButton", "Close");
 
 		TouchMessage buyButton = Labelled(Build.Button(shop.gameObject, "EnergyBuyButton"), "Soul");
@@ -236,7 +218,7 @@ static class HomeKit
 		shop.buttons.Add(buyButton.gameObject);
 
 		// The buy window lies inside the shop, so the buy button is there whenever it is open.
-		MessageWindow buyWindow = NewWindow(shop.gameObject, "EnergyBuyWindow");
+		MessageWindow buyWindow = Build.MessageWindow(shop.gameObject, "EnergyBuyWindow");
 		buyWindow.text = "Buy Soul?";
 		TouchMessage buy = Labelled(Build.Button(buyWindow.gameObject, "BuyButton", buyButton.gameObject, "Buy"), "Buy");
 		buyWindow.buttons.Add(buy.gameObject);
@@ -265,7 +247,7 @@ static class HomeKit
 		modeSelect.loginBonusWindow = bonus;
 		GameObject panel = Build.Object("Panel", bonusObject);
 		panel.AddComponent<UIPanel>();
-		bonus.loginBonusLogo = At(Build.Sprite(panel, "Logo", "login_bonus_logo"), 0, 250);
+		bonus.loginBonusLogo = Build.At(Build.Sprite(panel, "Logo", "login_bonus_logo"), 0, 250);
 		bonus.loginBonusLogo.alpha = 0;
 
 		// The window is made inactive so its Awake sees its lists.
@@ -276,8 +258,8 @@ static class HomeKit
 		window.sendGameObjects = new List<Window.SendGameObject>();
 		bonus.window = window;
 		Build.Sprite(windowObject, "Background", "window");
-		bonus.totalLabel = At(Build.Label(windowObject, "TotalLabel"), 0, 120);
-		bonus.continueLabel = At(Build.Label(windowObject, "ContinueLabel"), 0, 80);
+		bonus.totalLabel = Build.At(Build.Label(windowObject, "TotalLabel"), 0, 120);
+		bonus.continueLabel = Build.At(Build.Label(windowObject, "ContinueLabel"), 0, 80);
 		GameObject particle = Build.Object("BonusParticle", windowObject, false);
 		particle.AddComponent<ParticleSystem>();
 
@@ -305,7 +287,7 @@ static class HomeKit
 		bonus.spriteScls = new List<Vector2>();
 
 		TouchMessage close = Labelled(Build.Button(windowObject, "CloseButton", bonusObject, "close"), "Close");
-		At(close, 0, -120);
+		Build.At(close, 0, -120);
 		window.tweenInvisibleObjects.Add(close.gameObject);
 		windowObject.SetActive(true);
 	}

@@ -24,10 +24,10 @@ public static partial class Scenes
 		// header: stage number and moves left
 		GameObject header = Build.Object("Header", root);
 		header.transform.localPosition = new Vector3(0, 370, 0);
-		StageParts.At(Build.Label(header, "StageTitle", "Stage"), -200, 0);
-		manager.stageNumberText = StageParts.At(Build.Label(header, "stageNumberText", "1"), -140, 0);
-		StageParts.At(Build.Label(header, "MoveTitle", "Moves"), 130, 0);
-		manager.restTouchLabel = StageParts.At(Build.Label(header, "restTouchLabel", "0"), 200, 0);
+		Build.At(Build.Label(header, "StageTitle", "Stage"), -200, 0);
+		manager.stageNumberText = Build.At(Build.Label(header, "stageNumberText", "1"), -140, 0);
+		Build.At(Build.Label(header, "MoveTitle", "Moves"), 130, 0);
+		manager.restTouchLabel = Build.At(Build.Label(header, "restTouchLabel", "0"), 200, 0);
 		GameObject restScoreRoot = Build.Object("restScoreRoot", header, false);
 		manager.restScoreRoot = restScoreRoot;
 		manager.restScoreLabel = Build.Label(restScoreRoot, "restScoreLabel");
@@ -44,7 +44,7 @@ public static partial class Scenes
 		manager.plateIcon = StageParts.MissionIcon(mission, "plateIcon", "block_6_1", "plateRestLabel", out manager.plateRestLabel);
 		GameObject colorIcon = Build.Object("colorIconOriginal", mission, false);
 		Build.Sprite(colorIcon, "Sprite", "block_1_1");
-		StageParts.At(Build.Label(colorIcon, "Label", "x0"), 30, -20);
+		Build.At(Build.Label(colorIcon, "Label", "x0"), 30, -20);
 		manager.colorIconOriginal = colorIcon;
 
 		TimeGauge timeGauge = StageParts.NewTimeGauge(root, 100, 0.01f);
@@ -57,22 +57,22 @@ public static partial class Scenes
 		// items under the board
 		GameObject items = Build.Object("Items", root);
 		items.transform.localPosition = new Vector3(0, -330, 0);
-		TouchMessage hammerButton = StageParts.At(Build.Button(items, "HammerButton", managerObject, "OnClickHammerButton"), -120, 0);
+		TouchMessage hammerButton = Build.At(Build.Button(items, "HammerButton", managerObject, "OnClickHammerButton"), -120, 0);
 		hammerButton.transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = "item_sword";
 		StageParts.Add<BreathMove>(hammerButton.transform.FindChild("Sprite").gameObject);
-		manager.restHammerText = StageParts.At(Build.Label(hammerButton.gameObject, "restHammerText", "x0"), 30, -30);
-		TouchMessage rainbowButton = StageParts.At(Build.Button(items, "RainbowButton", managerObject, "OnClickRainbowButton"), 120, 0);
+		manager.restHammerText = Build.At(Build.Label(hammerButton.gameObject, "restHammerText", "x0"), 30, -30);
+		TouchMessage rainbowButton = Build.At(Build.Button(items, "RainbowButton", managerObject, "OnClickRainbowButton"), 120, 0);
 		rainbowButton.transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = "item_rainbow";
 		manager.rainbowSprite = StageParts.Add<BreathMove>(rainbowButton.transform.FindChild("Sprite").gameObject);
-		manager.restRainbowText = StageParts.At(Build.Label(rainbowButton.gameObject, "restRainbowText", "x0"), 30, -30);
+		manager.restRainbowText = Build.At(Build.Label(rainbowButton.gameObject, "restRainbowText", "x0"), 30, -30);
 		manager.hammerParticle = Build.Child<ParticleSystem>(root, "hammerParticle");
 
 		// the result: clear or game-over logo, coins, stars, lives left, retry and back
 		Window resultInner;
 		ResultWindow resultWindow = StageParts.NewResultWindow(root, manager, out resultInner);
 		GameObject inner = resultInner.gameObject;
-		manager.getCoinLabel = StageParts.At(Build.Label(inner, "getCoinLabel"), 0, 40);
-		manager.restLifeLabel = StageParts.At(Build.Label(inner, "restLifeLabel", "x0"), -120, -60);
+		manager.getCoinLabel = Build.At(Build.Label(inner, "getCoinLabel"), 0, 40);
+		manager.restLifeLabel = Build.At(Build.Label(inner, "restLifeLabel", "x0"), -120, -60);
 		GameObject starBase = Build.Object("starBase", inner);
 		starBase.transform.localPosition = new Vector3(90, 130, 0);
 		starBase.AddComponent<UISprite>().spriteName = "star";
@@ -83,17 +83,17 @@ public static partial class Scenes
 		starWaku.AddComponent<UISprite>().spriteName = "star_waku";
 		manager.starWaku = starWaku;
 		manager.particleDiray = 0.5f;
-		TouchMessage retryButton = StageParts.At(Build.Button(inner, "RetryButton", managerObject, "Retry"), -80, -120);
+		TouchMessage retryButton = Build.At(Build.Button(inner, "RetryButton", managerObject, "Retry"), -80, -120);
 		// Its sprite is its caption: retry, or next stage once a stage is cleared.
 		UISprite retryLogo = retryButton.transform.FindChild("Sprite").GetComponent<UISprite>();
 		retryLogo.spriteName = "logo_19";
 		resultWindow.retryLogo = retryLogo;
-		TouchMessage resultBack = StageParts.At(Build.Button(inner, "BackButton", managerObject, "StageBack"), 80, -120, "Back");
+		TouchMessage resultBack = StageParts.Captioned(Build.Button(inner, "BackButton", managerObject, "StageBack"), 80, -120, "Back");
 		resultInner.tweenInvisibleObjects.Add(retryButton.gameObject);
 		resultInner.tweenInvisibleObjects.Add(resultBack.gameObject);
 
 		Window menu = StageParts.NewMenu(root, managerObject);
-		TouchMessage menuBack = StageParts.At(Build.Button(menu.gameObject, "BackButton", managerObject, "StageBack"), 0, -60, "Back");
+		TouchMessage menuBack = StageParts.Captioned(Build.Button(menu.gameObject, "BackButton", managerObject, "StageBack"), 0, -60, "Back");
 		menu.tweenInvisibleObjects.Add(menuBack.gameObject);
 		manager.backButtons.Add(resultBack);
 		manager.backButtons.Add(menuBack);
@@ -111,7 +111,7 @@ public static partial class Scenes
 		manager.continueWindow = continueWindow;
 		TouchMessage continueButton = StageParts.WindowButton(continueWindow, "ContinueButton", managerObject, "Continue", "Continue");
 		StageParts.WindowButton(continueWindow, "GiveUpButton", managerObject, "OpenGameOver", "Give up");
-		manager.restContinueLabel = StageParts.At(Build.Label(continueWindow.gameObject, "restContinueLabel", "x0"), 0, -20);
+		manager.restContinueLabel = Build.At(Build.Label(continueWindow.gameObject, "restContinueLabel", "x0"), 0, -20);
 		CountDown countDown = StageParts.Add<CountDown>(Build.Object("CountDown", continueWindow.gameObject));
 		countDown.transform.localPosition = new Vector3(0, 80, 0);
 		countDown.backSprite = Build.Sprite(countDown.gameObject, "backSprite", "countdown_back");
@@ -289,18 +289,12 @@ public static partial class Scenes
 			return component;
 		}
 
-		public static T At<T>(T component, float x, float y) where T : Component
-		{
-			component.transform.localPosition = new Vector3(x, y, 0);
-			return component;
-		}
-
 		/// <summary>
 		/// A button placed with its caption.
 		/// </summary>
-		public static TouchMessage At(TouchMessage button, float x, float y, string text)
+		public static TouchMessage Captioned(TouchMessage button, float x, float y, string text)
 		{
-			At(button, x, y);
+			Build.At(button, x, y);
 			Build.Label(button.gameObject, "Label", text);
 			return button;
 		}
@@ -317,7 +311,7 @@ public static partial class Scenes
 		{
 			UISprite icon = Build.Sprite(parent, name, spriteName);
 			icon.gameObject.SetActive(false);
-			label = At(Build.Label(icon.gameObject, labelName, "x0"), 30, -20);
+			label = Build.At(Build.Label(icon.gameObject, labelName, "x0"), 30, -20);
 			return icon.gameObject;
 		}
 
@@ -327,12 +321,12 @@ public static partial class Scenes
 			gaugeObject.transform.localPosition = new Vector3(0, 230, 0);
 			TimeGauge gauge = Add<TimeGauge>(gaugeObject);
 			gauge.bgPrefab = Build.Sprite(gaugeObject, "bgPrefab", "time_bg").gameObject;
-			UISprite bar = At(Build.Sprite(gaugeObject, "timeGaugePrefab", "time_gauge"), -150, 0);
+			UISprite bar = Build.At(Build.Sprite(gaugeObject, "timeGaugePrefab", "time_gauge"), -150, 0);
 			bar.transform.localScale = new Vector3(300, 20, 1);
 			gauge.timeGaugePrefab = bar.gameObject;
-			gauge.timeLogoPrefab = At(Build.Sprite(gaugeObject, "timeLogoPrefab", "time_logo"), -190, 0).gameObject;
-			gauge.restTimeLabel = At(Build.Label(gaugeObject, "restTimeLabel", "100%"), 190, 0);
-			gauge.addTimeLabel = At(Build.Label(gaugeObject, "addTimeLabel"), 190, 30);
+			gauge.timeLogoPrefab = Build.At(Build.Sprite(gaugeObject, "timeLogoPrefab", "time_logo"), -190, 0).gameObject;
+			gauge.restTimeLabel = Build.At(Build.Label(gaugeObject, "restTimeLabel", "100%"), 190, 0);
+			gauge.addTimeLabel = Build.At(Build.Label(gaugeObject, "addTimeLabel"), 190, 30);
 			gauge.maxTime = maxTime;
 			gauge.speed = speed;
 			return gauge;
@@ -386,9 +380,9 @@ public static partial class Scenes
 			GameObject resultObject = Build.Object("ResultWindow", root);
 			resultObject.transform.localPosition = new Vector3(0, 0, -100);
 			ResultWindow result = Add<ResultWindow>(resultObject);
-			manager.resultLogo = At(Build.Sprite(resultObject, "resultLogo", "logo_result"), 0, 250);
-			manager.clearLogo = At(Build.Sprite(resultObject, "clearLogo", "logo_clear"), 0, 250);
-			manager.gameOverLogo = At(Build.Sprite(resultObject, "gameOverLogo", "logo_gameover"), 0, 250);
+			manager.resultLogo = Build.At(Build.Sprite(resultObject, "resultLogo", "logo_result"), 0, 250);
+			manager.clearLogo = Build.At(Build.Sprite(resultObject, "clearLogo", "logo_clear"), 0, 250);
+			manager.gameOverLogo = Build.At(Build.Sprite(resultObject, "gameOverLogo", "logo_gameover"), 0, 250);
 			result.resultLogo = manager.resultLogo;
 			window = Add<Window>(Build.Object("Window", resultObject));
 			window.gameObject.AddComponent<UISprite>().spriteName = "window";
@@ -409,7 +403,7 @@ public static partial class Scenes
 			menuObject.AddComponent<UISprite>().spriteName = "window";
 			Window menu = Add<Window>(menuObject);
 			menu.openCloseTime = 0.3f;
-			TouchMessage resume = At(Build.Button(menuObject, "ResumeButton", managerObject, "StopFinish"), 0, 60, "Resume");
+			TouchMessage resume = StageParts.Captioned(Build.Button(menuObject, "ResumeButton", managerObject, "StopFinish"), 0, 60, "Resume");
 			Build.Send(resume, menuObject, "Close");
 			menu.tweenInvisibleObjects.Add(resume.gameObject);
 			return menu;
@@ -424,7 +418,7 @@ public static partial class Scenes
 			windowObject.transform.localPosition = new Vector3(0, 0, -150);
 			windowObject.AddComponent<UISprite>().spriteName = "window";
 			MessageWindow window = Add<MessageWindow>(windowObject);
-			window.textMesh = At(Build.Label(windowObject, "Label"), 0, 120);
+			window.textMesh = Build.At(Build.Label(windowObject, "Label"), 0, 120);
 			return window;
 		}
 
@@ -433,7 +427,7 @@ public static partial class Scenes
 		/// </summary>
 		public static TouchMessage WindowButton(MessageWindow window, string name, GameObject target, string method, string text)
 		{
-			TouchMessage button = At(Build.Button(window.gameObject, name, target, method), -100 + 100 * (window.buttons.Count % 3), -120, text);
+			TouchMessage button = StageParts.Captioned(Build.Button(window.gameObject, name, target, method), -100 + 100 * (window.buttons.Count % 3), -120, text);
 			window.buttons.Add(button.gameObject);
 			return button;
 		}

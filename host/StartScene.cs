@@ -36,7 +36,7 @@ public static partial class Scenes
 		Build.Label(mainManager.debugView, "Label", "debug");
 
 		// The game-wide message window: a text and an OK button that closes it.
-		MessageWindow messageWindow = StartKit.Window(main, "MessageWindow");
+		MessageWindow messageWindow = Build.MessageWindow(main, "MessageWindow");
 		TouchMessage ok = Build.Button(messageWindow.gameObject, "OkButton", messageWindow.gameObject, "Close");
 		Build.Label(ok.gameObject, "Label", "OK");
 		messageWindow.buttons.Add(ok.gameObject);
@@ -44,7 +44,7 @@ public static partial class Scenes
 
 		// The information dialog: title, text, and a positive and a negative button, each telling
 		// MainManager and then closing the dialog.
-		MessageWindow dialog = StartKit.Window(main, "InformationDialog");
+		MessageWindow dialog = Build.MessageWindow(main, "InformationDialog");
 		mainManager.informationDialog = dialog;
 		mainManager.informationDialogTitle = Build.Label(dialog.gameObject, "Title");
 		TouchMessage positive = Build.Button(dialog.gameObject, "PositiveButton", main, "InformationDialogPositive");
@@ -76,23 +76,5 @@ public static partial class Scenes
 		android.SetActive(true);
 		notification.SetActive(true);
 		root.SetActive(true);
-	}
-}
-
-/// <summary>
-/// Small builders for the boot scene.
-/// </summary>
-static class StartKit
-{
-	/// <summary>
-	/// A closed MessageWindow (its object inactive) with a Text label.
-	/// </summary>
-	public static MessageWindow Window(GameObject parent, string name)
-	{
-		GameObject window = Build.Object(name, parent, false);
-		MessageWindow message = window.AddComponent<MessageWindow>();
-		Build.Sprite(window, "Background", "window");
-		message.textMesh = Build.Label(window, "Text");
-		return message;
 	}
 }
