@@ -103,7 +103,7 @@ public static class StageData
 		"111111111" +
 		"111111111";
 
-	const string Open =
+	internal const string Open =
 		"000000000" +
 		"000000000" +
 		"000000000" +
