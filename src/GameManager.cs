@@ -26,14 +26,6 @@ public class GameManager : MonoBehaviour
 	
 	public Effect effect;
 	
-	/// <summary>
-	/// OnEnable and Start both call Init, so a newly enabled manager initializes twice; Init must
-	/// tolerate repeat calls.
-	/// </summary>
-	void OnEnable()
-	{
-		Init();
-	}
 	void Start () 
 	{		
 		Init ();

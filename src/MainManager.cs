@@ -203,10 +203,10 @@ public class MainManager : MonoBehaviour
 		OpenInformationDialog(0);
 		// 広告の初期化処理
 		InitAdvertisement();
-		// ファーストログインを送信
-		InitFirstLogin();
 		// ユーザーログインを送信
 		InitUserLogin();
+		// ファーストログインを送信
+		InitFirstLogin();
 		// フェイスブックの初期化
 		InitFacebook();
 		
@@ -288,7 +288,8 @@ public class MainManager : MonoBehaviour
 	/// </summary>
 	private void InitBGM() {
 		bgm = gameObject.GetComponent<AudioSource>();
-		bgm.Play();
+		if(!SaveData.instance.data.muteFlag)
+			bgm.Play();
 	}
 	
 	/// <summary>

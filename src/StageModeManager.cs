@@ -819,7 +819,7 @@ public class StageModeManager : GameManager
 			//判定
 			if(resultDis > 50)return;//全然違う場所
 
-			if(targetBlock.releaseFlag || !blockManager.blockAttributeList[targetBlock.type].releasePossible)return;//消すブロックじゃない場合
+			if(targetBlock.releaseFlag || !blockManager.blockAttributeList[targetBlock.type].releasePossible || targetBlock.status != Block.Status.Wait)return;//消すブロックじゃない場合
 
 			//消えるパーティクル
 			hammerParticle.transform.position = targetBlock.transform.position;

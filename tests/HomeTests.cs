@@ -265,4 +265,19 @@ public class HomeTests
 		Assert.True(Data.notificationFlag);
 		Assert.Null(play.Find("NotificationButton/NotificationCheckSprite"));
 	}
+
+	// Slip: a saved mute keeps the music off at the next launch.
+	[Fact]
+	public void SavedMuteKeepsMusicOff()
+	{
+		string path;
+		using (Play first = Home())
+		{
+			first.Run("click SettingButton", "click SoundButton", "quit");
+			path = first.dataPath;
+		}
+		using Play again = new Play(dataPath: path);
+		again.Frames(2);
+		Assert.False(MainManager.bgm.isPlaying);
+	}
 }

@@ -174,15 +174,14 @@ public class MainTests
 		}
 	}
 
-	// Job 2: each launch counts a login; the first-login action goes out once over three launches.
+	// Job 2: each launch counts a login; the first-login action goes out on the first of three launches only.
 	[Fact]
 	public void LoginsCountAndFirstLoginActionOnce()
 	{
 		string path = null;
-		int actions = 0;
 		for (int i = 1; i <= 3; i++)
 		{
-			actions += Count(Served(() =>
+			Assert.Equal(i == 1 ? 1 : 0, Count(Served(() =>
 			{
 				using Play play = new Play(dataPath: path);
 				path = play.dataPath;
@@ -190,9 +189,8 @@ public class MainTests
 				Assert.Equal(i, Data.loginTotal);
 				play.Run("pause");
 				play.Frames(5);
-			}), "history/insertUserAction " + Device + " action_category=0");
+			}), "history/insertUserAction " + Device + " action_category=0"));
 		}
-		Assert.Equal(1, actions);
 	}
 
 	// Job 3: the start interstitial follows ad 1's 30% (then the offer ad 7's 20% of the rest).
@@ -262,7 +260,7 @@ public class MainTests
 			play.Run("click ClassicButton");
 			play.WaitScene("Classic");
 			play.Frames(2);
-			Assert.Equal(percentage > 0, InterstitialAdManager.count > ads);
+			Assert.Equal(percentage / 100, InterstitialAdManager.count - ads);
 		}
 	}
 
@@ -343,6 +341,17 @@ public class MainTests
 		Assert.True(Engine.QuitRequested);
 		Assert.Equal(ends + 1, MediationAdManager.count);
 		Assert.Equal(778, (int)Saved(play)["coin"]);
+	}
+
+	// Slip: with the server out of reach, quitting still ends.
+	[Fact]
+	public void QuitEndsOffline()
+	{
+		using Play play = new Play();
+		play.WaitScene("Title");
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + Program.FreePort());
+		play.Run("quit");
+		Assert.True(Engine.QuitRequested);
 	}
 
 	// Job 6: with no lives, Play opens the facebook window; its post refills the lives and saves.

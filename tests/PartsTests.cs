@@ -158,9 +158,10 @@ public class PartsTests
 		}
 		Assert.Equal(posted + 1, ServerCount(300));
 
+		// The retry fades out for about 30 frames before the new Classic scene starts.
 		play.Run("click RetryButton");
 		play.WaitScene("Classic");
-		play.Frames(30);
+		play.Frames(60);
 		TimeOut(play, gauge = Play.Get<TimeGauge>());
 		Assert.Equal(new[] { 5000, 300, 10, 0 }, list.Select(r => r.point));
 		foreach (int i in new[] { 1, 3 })

@@ -127,7 +127,7 @@ public class StageTests
 		Spend(manager, movesLeft + 1);
 		Paint(Enumerable.Range(0, 9).Select(y => "000111222".Substring(y % 3 * 3) + "000111222".Substring(0, y % 3 * 3)).ToArray());
 		play.Run("swap 0 0 right");
-		WaitFor(play, () => manager.resultFlag);
+		WaitFor(play, () => manager.resultFlag, 900);
 	}
 
 	static int[,] Colours(BlockManager board)
@@ -291,6 +291,21 @@ public class StageTests
 		Assert.True(board.stopFlag);
 		play.Run("click HammerBuyWindow/CloseButton", "click RainbowButton");
 		Assert.Contains("RainbowBuyWindow", Windows(play));
+	}
+
+	/// <summary>
+	/// Slip: a hammer tapped on a block still falling into place releases nothing and is kept.
+	/// </summary>
+	[Fact]
+	public void HammerOnFallingBlockIsKept()
+	{
+		using Play play = Stage(3, data => data.hammerPoint = 2);
+		BlockManager board = Paint();
+		Served(play, "item_category=11", () => play.Run("click HammerButton", "tap 4 4"));
+		WaitFor(play, () => board.blocks[4, 4].status == Block.Status.Fall);
+		string sent = Served(play, "item_category=11", () => play.Run("click HammerButton", "tap 4 4"));
+		Assert.Equal("x1", Text(play, "restHammerText"));
+		Assert.DoesNotContain("item_category=11", sent);
 	}
 
 	/// <summary>

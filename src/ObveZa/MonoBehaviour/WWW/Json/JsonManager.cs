@@ -18,9 +18,12 @@ namespace ObveZa.MonoBehaviour.WWW.Json
 			return Create(url, null, null, keysAndValues);
 		}
 
-		public static JsonOperation Create(string url, Action success, params string[] keysAndValues)
+		/// <summary>
+		/// The one action is the request's finish: it runs when the request ends, answered or not.
+		/// </summary>
+		public static JsonOperation Create(string url, Action finish, params string[] keysAndValues)
 		{
-			return Create(url, success, null, keysAndValues);
+			return Create(url, finish, finish, keysAndValues);
 		}
 
 		public static JsonOperation Create(string url, Action success, Action failure, params string[] keysAndValues)
