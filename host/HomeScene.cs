@@ -219,13 +219,16 @@ static class HomeKit
 
 		// The buy window lies inside the shop, so the buy button is there whenever it is open.
 		MessageWindow buyWindow = Build.MessageWindow(shop.gameObject, "EnergyBuyWindow");
-		buyWindow.text = "Buy Soul?";
+		buyWindow.text = "10 Soul for 500 coins?";
 		TouchMessage buy = Labelled(Build.Button(buyWindow.gameObject, "BuyButton", buyButton.gameObject, "Buy"), "Buy");
 		buyWindow.buttons.Add(buy.gameObject);
-		CloseButton(buyWindow, "CloseButton", "Close");
+		// Soul is bought with coins: 500 coins (two drop items or stage clears) for 10 Soul.
+		energyBuy.closeButton = CloseButton(buyWindow, "CloseButton", "Close");
 		energyBuy.buyWindow = buyWindow;
-		energyBuy.productId = "";
+		energyBuy.coinPrice = 500;
 		energyBuy.successObject = monsterManager.gameObject;
+		energyBuy.successMethod = "BuySuccessEnergy";
+		monsterManager.buyEnergyPoint = 10;
 
 		monsterManager.shopWindow = shop;
 		monsterManager.energyBuyButton = energyBuy;

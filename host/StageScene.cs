@@ -142,8 +142,7 @@ public static partial class Scenes
 		Build.Send(lifeButton, lifeButton.gameObject, "OpenBuyWindow");
 		// Both tool buttons stop the board when they open their buy window; closing it resumes.
 		manager.hammerIcon = StageParts.NewBuyButton(root, hammerButton.gameObject, "HammerBuyWindow", ProductList.SWORD_3X, managerObject, "BuySuccessHammer", "Buy 3 swords?", managerObject);
-		// StageModeManager has no success method for rainbows, so that purchase names none.
-		manager.rainbowButton = StageParts.NewBuyButton(root, rainbowButton.gameObject, "RainbowBuyWindow", ProductList.RAINBOW_3X, null, null, "Buy 3 rainbows?", managerObject);
+		manager.rainbowButton = StageParts.NewBuyButton(root, rainbowButton.gameObject, "RainbowBuyWindow", ProductList.RAINBOW_3X, managerObject, "BuySuccessRainbow", "Buy 3 rainbows?", managerObject);
 
 		Tutorial tutorial = StageParts.Add<Tutorial>(Build.Object("Tutorial", root));
 		tutorial.stageModeManager = manager;
@@ -451,6 +450,7 @@ public static partial class Scenes
 				Build.Send(close, resume, "StopFinish");
 			}
 			buy.buyWindow = window;
+			buy.closeButton = close.gameObject;
 			return buy;
 		}
 

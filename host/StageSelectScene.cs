@@ -53,7 +53,7 @@ public static partial class Scenes
 		manager.lifePointBuyButton.successObject = go;
 		manager.lifePointBuyButton.successMethod = "BuySuccessLifePoint";
 		SelectBuild.WindowButton(buyWindow, "BuyButton", manager.lifePointBuyButton.gameObject, "Buy");
-		SelectBuild.WindowButton(buyWindow, "CloseButton", buyWindow.gameObject, "Close");
+		manager.lifePointBuyButton.closeButton = SelectBuild.WindowButton(buyWindow, "CloseButton", buyWindow.gameObject, "Close").gameObject;
 
 		// World paging and the switch between the normal and difficult maps; each reloads the map.
 		manager.nextWorldButton = SelectBuild.Button(root, "NextWorldButton", "arrow_next", go, "SetNextWorld", "StageSelect000").gameObject;

@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// 課金アイテムの購入ボタン
-/// OpenBuyWindow opens the buy window; its buy button calls Buy, which asks the store and sends the
-/// success message only when the product was paid.
+/// OpenBuyWindow opens the buy window; its buy button calls Buy, which pays with coins when the
+/// button has a coin price and asks the store otherwise, and sends the success message only when
+/// it was paid.
 /// </summary>
 public class BuyButton : MonoBehaviour
 {
@@ -23,6 +24,14 @@ public class BuyButton : MonoBehaviour
 	/// 購入成功時に送るメソッド名
 	/// </summary>
 	public string successMethod;
+	/// <summary>
+	/// コインでの価格（0 ならストアで購入）
+	/// </summary>
+	public int coinPrice;
+	/// <summary>
+	/// 購入ウインドウの閉じるボタン
+	/// </summary>
+	public GameObject closeButton;
 
 	/// <summary>
 	/// 購入ウインドウを開く
@@ -37,12 +46,23 @@ public class BuyButton : MonoBehaviour
 	/// </summary>
 	public void Buy()
 	{
-		// An unpaid purchase grants nothing and leaves the window open for another try or a close.
-		if(!Store.Purchase(productId))
+		// An unpaid purchase, or too few coins, grants nothing and leaves the window open for
+		// another try or a close.
+		if(coinPrice > 0)
+		{
+			if(SaveData.instance.data.coin < coinPrice)
+			{
+				return;
+			}
+			SaveData.instance.data.coin -= coinPrice;
+			SaveData.instance.Save();
+		}
+		else if(!Store.Purchase(productId))
 		{
 			return;
 		}
 		successObject.SendMessage(successMethod);
-		buyWindow.openFlag = false;
+		// Closed by its Close button, so the game goes on as when the player closes it.
+		closeButton.SendMessage("OnClick");
 	}
 }

@@ -35,6 +35,10 @@ public class MonsterManager : MonoBehaviour
 	public MessageWindow infomationWindow;
 	public TouchMode touchMode;
 	public BuyButton energyBuyButton;
+	/// <summary>
+	/// ショップで買うSoulの数
+	/// </summary>
+	public int buyEnergyPoint;
 	public MessageWindow shopWindow;
 
 	void Awake()
@@ -120,6 +124,12 @@ public class MonsterManager : MonoBehaviour
 			SaveData.instance.Save();
 	}
 	
+	void BuySuccessEnergy()
+	{
+		SaveData.instance.data.energyPoint += buyEnergyPoint;
+		SaveData.instance.Save();
+	}
+
 	public void PlayTouchEffect(Vector3 position)
 	{
 		for(int i = 0; i < touchEffects.Count; i++)

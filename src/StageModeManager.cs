@@ -858,6 +858,12 @@ public class StageModeManager : GameManager
 		SaveData.instance.Save();
 	}
 
+	void BuySuccessRainbow()
+	{
+		SaveData.instance.data.rainbowPoint += 3;
+		SaveData.instance.Save();
+	}
+
 
 
 	//***********************

@@ -241,6 +241,12 @@ public class StageSelectManager : MonoBehaviour
         lifePointBuyButton.OpenBuyWindow();
     }
 
+    void BuySuccessLifePoint()
+    {
+        SaveData.instance.data.chancePoint += 5;
+        SaveData.instance.Save();
+    }
+
     /// <summary>
     /// ステージアイコン初期化
     /// </summary>

@@ -171,10 +171,11 @@ public class HomeTests
 	}
 
 	/// <summary>
-	/// Feeding the first egg: a level at its threshold, then no Soul: the tutorial hint once, then the shop.
+	/// Feeding the first egg: a level at its threshold, then no Soul: the tutorial hint once, then the
+	/// shop, which exchanges coins for Soul only when there are enough.
 	/// </summary>
 	[Fact]
-	public void FeedingLevelsUpThenTutorialThenShop()
+	public void FeedingLevelsUpThenTutorialThenCoinShop()
 	{
 		using Play play = Home();
 		Assert.Equal(10, Data.energyPoint);
@@ -197,6 +198,19 @@ public class HomeTests
 		Assert.NotNull(play.Find("ShopWindow/EnergyBuyWindow"));
 		Assert.Null(play.Find("InfomationWindow"));
 		Assert.Equal("Lv2", Label(play, "Monsters/0/LevelLabel"));
+
+		int purchases = Store.count;
+		Data.coin = 499;
+		play.Run("click EnergyBuyWindow/BuyButton");
+		Assert.Equal((499, 0), (Data.coin, Data.energyPoint));
+		Assert.NotNull(play.Find("ShopWindow/EnergyBuyWindow"));
+		Data.coin = 1700;
+		play.Run("click EnergyBuyWindow/BuyButton");
+		Assert.Equal((1200, 10), (Data.coin, Data.energyPoint));
+		Assert.Null(play.Find("ShopWindow/EnergyBuyWindow"));
+		Assert.NotNull(play.Find("ShopWindow"));
+		Assert.Equal(10, (int)Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(play.dataPath, SaveData.FileName)))["data"]["energyPoint"]);
+		Assert.Equal(purchases, Store.count);
 	}
 
 	/// <summary>

@@ -294,6 +294,55 @@ public class StageTests
 	}
 
 	/// <summary>
+	/// A paid purchase in each buy window grants its item, saves it and closes the window as its Close
+	/// button does: the tool windows leave the board running, and the bought ticket continues.
+	/// </summary>
+	[Fact]
+	public void PaidPurchasesGrant()
+	{
+		string[] products = { ProductList.SWORD_3X, ProductList.RAINBOW_3X, ProductList.CONTINUE_TICKET, ProductList.LIFE_POINT_5X };
+		foreach (string product in products)
+		{
+			Store.SetPaid(product, true);
+		}
+		try
+		{
+			using Play play = Stage(3, data => data.chancePoint = 0);
+			StageModeManager manager = Play.Get<StageModeManager>();
+			SaveData.Data data = SaveData.instance.data;
+			play.Run("click HammerButton", "click HammerBuyWindow/BuyButton", "click RainbowButton", "click RainbowBuyWindow/BuyButton");
+			Assert.Equal((3, 3), (data.hammerPoint, data.rainbowPoint));
+			Assert.False(manager.blockManager.stopFlag);
+
+			LastMove(play, manager);
+			play.Run("click ContinueButton", "click ContinueBuyWindow/BuyButton");
+			Assert.Equal(1, data.continuePoint);
+			Assert.EndsWith("UI Root/ContinueWindow", Windows(play));
+			play.Run("click ContinueButton");
+			Assert.Equal(5, manager.restTouch);
+			manager.facebookSendWindow.openFlag = true;
+			play.Run("click FacebookSendWindow/LifeButton", "click LifeBuyWindow/BuyButton");
+			Assert.Equal(5, data.chancePoint);
+			var saved = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(play.dataPath, SaveData.FileName)))["data"];
+			Assert.Equal((3, 3, 5), ((int)saved["hammerPoint"], (int)saved["rainbowPoint"], (int)saved["chancePoint"]));
+
+			SceneManager2.instance.Load("StageSelect000");
+			play.WaitScene("StageSelect000");
+			play.Run("frames 5", "click LifePointBuyButton", "click lifePointBuyWindow/BuyButton", "frames 1");
+			Assert.Equal(10, data.chancePoint);
+			Assert.Equal("+5", Text(play, "restLifeText"));
+			Assert.DoesNotContain("lifePointBuyWindow", Windows(play));
+		}
+		finally
+		{
+			foreach (string product in products)
+			{
+				Store.SetPaid(product, false);
+			}
+		}
+	}
+
+	/// <summary>
 	/// Slip: a hammer tapped on a block still falling into place releases nothing and is kept.
 	/// </summary>
 	[Fact]
