@@ -171,6 +171,14 @@ static class HomeKit
 		monster.monsterNameEnList = new List<string>();
 		monster.descriptionJpList = new List<string>();
 		monster.descriptionEnList = new List<string>();
+		// The real scene's names and texts aren't here: a plain placeholder for each level.
+		for (int level = 1; level <= MonsterData.attributeArray[index].textureArray.Length; level++)
+		{
+			monster.monsterNameJpList.Add("ドラゴン" + index + " Lv" + level);
+			monster.monsterNameEnList.Add("Dragon " + index + " Lv" + level);
+			monster.descriptionJpList.Add("ドラゴン" + index + "の説明 Lv" + level);
+			monster.descriptionEnList.Add("About dragon " + index + " at Lv" + level);
+		}
 		monster.sprite = Build.Sprite(gameObject, "Sprite");
 		Build.Sprite(gameObject, "LevelGaugeBase", "gauge_base").transform.localPosition = new Vector3(0, -50, 0);
 		monster.levelGauge = Build.At(Build.Sprite(gameObject, "LevelGauge", "gauge"), 0, -50).gameObject;

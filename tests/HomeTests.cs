@@ -215,6 +215,7 @@ public class HomeTests
 
 	/// <summary>
 	/// Fifteen cleared stages bring the second egg with its message; the info window pages up to the reached level.
+	/// Every normal stage cleared brings the eggs of 135, 170, 205 and 235 stages.
 	/// </summary>
 	[Fact]
 	public void StarsUnlockDragonAndInfoPages()
@@ -240,6 +241,31 @@ public class HomeTests
 		Assert.Equal("Level: 2/10", Label(play, "MonsterInfoWindow/Window/LevelLabel"));
 		Assert.Equal("Next level: 20/20", Label(play, "MonsterInfoWindow/Window/ExpLabel"));
 		Assert.NotNull(play.Find("Window/NextButton"));
+
+		Data.stageStars = Enumerable.Repeat(3, StageData.stageTotal).ToList();
+		Reenter(play);
+		Assert.All(new[] { "5", "7", "10", "11" }, name => Assert.NotNull(play.Find("Monsters/" + name)));
+	}
+
+	/// <summary>
+	/// The dragon window names the dragon and tells about it at the level shown, from the Japanese
+	/// or the English texts by country.
+	/// </summary>
+	[Fact]
+	public void InfoWindowNameAndText()
+	{
+		using Play play = Home(() =>
+		{
+			Data.tutorialCount = 1;
+			Data.monsters[0].level = 1;
+		});
+		play.Run("click InfomationButtonSprite", "click Monsters/0");
+		Assert.Equal("ドラゴン0 Lv2", Label(play, "MonsterInfoWindow/Window/MonsterNameLabel"));
+		Assert.Equal("ドラゴン0の説明 Lv2", Label(play, "MonsterInfoWindow/Window/Text"));
+		Global.country = "US";
+		play.Run("click Window/PrevButton");
+		Assert.Equal("Dragon 0 Lv1", Label(play, "MonsterInfoWindow/Window/MonsterNameLabel"));
+		Assert.Equal("About dragon 0 at Lv1", Label(play, "MonsterInfoWindow/Window/Text"));
 	}
 
 	/// <summary>
