@@ -93,9 +93,9 @@ public static partial class Scenes
 		TouchMessage settingClose = HomeKit.Labelled(Build.Button(settingWindow.gameObject, "CloseButton", settingObject, "Close"), "Close");
 		settingWindow.buttons.Add(settingClose.gameObject);
 
-		// The tutorial icon window: no script opens it, so it is shown from the start; its stage
-		// button leads to the stage select.
-		GameObject tutorialObject = Build.Object("TutorialWindow", root);
+		// The tutorial icon window: closed until its icon on Home opens it; its stage button leads
+		// to the stage select.
+		GameObject tutorialObject = Build.Object("TutorialWindow", root, false);
 		TutorialWindow tutorial = tutorialObject.AddComponent<TutorialWindow>();
 		Build.Sprite(tutorialObject, "Background", "window");
 		tutorial.textMesh = Build.Label(tutorialObject, "Text", "Let's play the stages!");
@@ -103,6 +103,9 @@ public static partial class Scenes
 		tutorial.tutorialButton_Stage = tutorialStage.gameObject;
 		tutorial.buttons.Add(tutorialStage.gameObject);
 		tutorial.buttons.Add(HomeKit.CloseButton(tutorial, "CloseButton", "Close"));
+		// The closed window is inactive and takes no message, so its icon switches it on.
+		TouchMessage tutorialIcon = Build.At(HomeKit.Labelled(Build.Button(root, "TutorialButton"), "Tutorial"), 200, 290);
+		tutorialIcon.gameObject.AddComponent<UIButtonActivate>().target = tutorialObject;
 
 		HomeKit.NewLoginBonus(root, modeSelect);
 

@@ -95,6 +95,29 @@ public class Player
 			Engine.SetKeyDown(KeyCode.Escape);
 			Frames(1);
 			break;
+		case "dialog":
+			ObveZa.Android.AndroidBackButton dialog = (ObveZa.Android.AndroidBackButton)UnityEngine.Object.FindObjectOfType(typeof(ObveZa.Android.AndroidBackButton));
+			if (dialog == null || !dialog.isShowing)
+			{
+				output.WriteLine("no back-key dialog open");
+			}
+			else if (words[1] == "yes")
+			{
+				dialog.PressPositive();
+			}
+			else if (words[1] == "no")
+			{
+				dialog.PressNegative();
+			}
+			else if (words[1] == "neutral")
+			{
+				dialog.PressNeutral();
+			}
+			else
+			{
+				output.WriteLine("usage: " + Usage("dialog"));
+			}
+			break;
 		case "input":
 			if ((target = Find(words[1])) != null)
 			{
@@ -119,7 +142,7 @@ public class Player
 			Board();
 			break;
 		default:
-			output.WriteLine("unknown command: " + words[0] + " (frames, click, press, release, swap, tap, key, input, pause, resume, quit, show, board)");
+			output.WriteLine("unknown command: " + words[0] + " (frames, click, press, release, swap, tap, key, dialog, input, pause, resume, quit, show, board)");
 			break;
 		}
 	}
@@ -132,6 +155,7 @@ public class Player
 		case "swap": return "swap ROW COL up|down|left|right";
 		case "tap": return "tap [ROW COL]";
 		case "key": return "key escape";
+		case "dialog": return "dialog yes|no|neutral";
 		case "input": return "input PATH TEXT";
 		default: return command + " PATH";
 		}

@@ -8,6 +8,7 @@ using System.Threading;
 using Newtonsoft.Json.Linq;
 using ObveZa.Android;
 using ObveZa.Android.Ad;
+using ObveZa.MonoBehaviour.WWW.Json;
 using UnityEngine;
 using Xunit;
 
@@ -65,7 +66,7 @@ public class MainTests
 	{
 		using (HttpClient client = new HttpClient())
 		{
-			client.PostAsync(Environment.GetEnvironmentVariable("GAME_SERVER") + "/dragonlifeweb/rest/user/updateUserStatus",
+			client.PostAsync(JsonManager.ServerUrl(URL.UpdateUserStatus),
 				new FormUrlEncodedContent(new Dictionary<string, string> { { "device_id", "123456789" },
 				{ "user_state01", stages.ToString() }, { "user_state04", difficult.ToString() } })).Result.Dispose();
 		}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Net.Http;
+using ObveZa.MonoBehaviour.WWW.Json;
 using UnityEngine;
 using Xunit;
 
@@ -97,7 +98,7 @@ public class PartsTests
 	static int ServerCount(int point)
 	{
 		using HttpClient client = new HttpClient();
-		string json = client.PostAsync(Environment.GetEnvironmentVariable("GAME_SERVER") + "/dragonlifeweb/rest/battle/loadRankingList",
+		string json = client.PostAsync(JsonManager.ServerUrl(URL.LoadRankingList),
 			new FormUrlEncodedContent(new Dictionary<string, string> { { "period", "0" } })).Result.Content.ReadAsStringAsync().Result;
 		return json.Split("\"point\":" + point + ",").Length - 1;
 	}

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Threading;
+using ObveZa.MonoBehaviour.WWW.Json;
 using UnityEngine;
 using Xunit;
 
@@ -231,7 +232,7 @@ public class SelectTests : IDisposable
 		try
 		{
 			using HttpClient client = new HttpClient();
-			client.PostAsync(Server + "/dragonlifeweb/rest/battle/insertUserScore", new FormUrlEncodedContent(new Dictionary<string, string>
+			client.PostAsync(JsonManager.ServerUrl(URL.InsertUserScore), new FormUrlEncodedContent(new Dictionary<string, string>
 			{
 				{ "device_id", name }, { "user_name", name }, { "country_code", "US" }, { "user_value01", point.ToString() }
 			})).Result.Dispose();

@@ -1,4 +1,4 @@
-// Stand-in for the game's web server (dragonlifeweb/rest): in memory, POST form fields in, JSON out.
+// Stand-in for the game's web server (the paths below its /rest/): in memory, POST form fields in, JSON out.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,7 +15,7 @@ using Newtonsoft.Json.Linq;
 /// </summary>
 public static class GameServer
 {
-	public const string RestPath = "/dragonlifeweb/rest/";
+	private const string RestPath = "/rest/";
 	private const string TimeFormat = "yyyy-MM-dd HH:mm:ss";
 
 	/// <summary>
@@ -123,11 +123,12 @@ public static class GameServer
 		Console.WriteLine(path + " " + string.Join(" ", fields.Select(f => f.Key + "=" + f.Value)));
 
 		object answer = null;
-		if (path.StartsWith(RestPath))
+		int rest = path.IndexOf(RestPath);
+		if (rest >= 0)
 		{
 			lock (gate)
 			{
-				answer = Answer(path.Substring(RestPath.Length), fields);
+				answer = Answer(path.Substring(rest + RestPath.Length), fields);
 			}
 		}
 		HttpListenerResponse response = context.Response;
@@ -163,7 +164,7 @@ public static class GameServer
 	}
 
 	/// <summary>
-	/// The answer for a path below RestPath, or null for an unknown path.
+	/// The answer for the part of a path after RestPath, or null for an unknown path.
 	/// </summary>
 	private static object Answer(string path, Dictionary<string, string> fields)
 	{
