@@ -31,9 +31,9 @@ public class MonsterInfoWindow : MonoBehaviour
 		this.monster = monster;
 		this.level = level;
 
-		// Max level is thresholds plus one, so a 9-threshold dragon shows "Level: 1/10".
 		monsterNameLabel.text = Global.country == "JP" ? monster.monsterNameJpList[level] : monster.monsterNameEnList[level];
 		descriptionLabel.text = Global.country == "JP" ? monster.descriptionJpList[level] : monster.descriptionEnList[level];
+		// Max level is thresholds plus one, so a 9-threshold dragon shows "Level: 1/10".
 		levelLabel.text = "Level: " + (level + 1) + "/" + (MonsterData.attributeArray[monster.id].wantExperienceArray.Length + 1);
 		if(MonsterData.attributeArray[monster.id].wantExperienceArray.Length > level)
 		{
