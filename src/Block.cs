@@ -926,8 +926,8 @@ public class Block : MonoBehaviour
 			case 0:plateSprite.color=new Color(1,1,1,0);break;
 			
 			// A life of N shows plateSpriteNames[N-1], so N must not be larger than the number of
-			// names. At 0 the plate is made transparent instead.
-			default: plateSprite.spriteName=blockManager.plateSpriteNames[plateLife-1];break;
+			// names, and makes the plate opaque again. At 0 the plate is made transparent instead.
+			default: plateSprite.color=new Color(1,1,1,1);plateSprite.spriteName=blockManager.plateSpriteNames[plateLife-1];break;
 		}
 	}
 }

@@ -805,14 +805,13 @@ public class BlockManager : MonoBehaviour
 			if (this.swapBlock.releaseFlag
 			    || this.swapBlock.status != Block.Status.Wait
 			    || this.catchBlock.releaseFlag
-			    || this.catchBlock.status != Block.Status.Wait)
+			    || this.catchBlock.status != Block.Status.Wait
+			    //移動できないブロックを移動させるとスワップキャンセル
+			    || !blockAttributeList[swapBlock.type].swapPossible)
 			{
 				//スワップをキャンセル
 				
 			} else {
-				//移動できないブロックを移動させるとスワップキャンセル
-				if (!blockAttributeList[swapBlock.type].swapPossible) { return; }
-				
 				//スワップを成功判定して入れ替えるか決める
 				bool flag = SwapSuccess(catchBlock,swapBlock);
 				// The board data is swapped only on success. On failure SwapStart is given false,
@@ -1302,6 +1301,7 @@ public class BlockManager : MonoBehaviour
 		this.releaseFlag = false;
 		this.releaseFinish = 0;
 		this.releaseTotal = 0;
+		this.colorReleaseCounts.Clear();
 		for (int i = 0; i < this.spriteNames.Count; i++) {
 			this.colorReleaseCounts.Add(0);
 		}
@@ -1812,7 +1812,7 @@ public class BlockManager : MonoBehaviour
 				// The logo's alpha starts at 4 and falls by 3 per second. It is clamped to 1 when
 				// drawn, so it stays fully visible for about 1 second and then fades out over the
 				// next 1/3 second.
-				slowTimeLogo.color -= new Color(0f, 0f, 0f, 3) * Time.fixedDeltaTime;
+				slowTimeLogo.color -= new Color(0f, 0f, 0f, 3) * Time.deltaTime;
 				// The gauge shrinks with the remaining fraction. For example, 1 second left of 2
 				// gives an x scale of 0.5.
 				slowGauge.transform.localScale = new Vector3(slowTimer / slowTime, 1, 1);

@@ -54,6 +54,8 @@ public class CountDown : MonoBehaviour
 		
 		numberCurrent = numberStart;
 		numberSprite.spriteName = "num_" + numberCurrent;
+		backSprite.fillAmount = 1;
+		countDownFlag = true;
 	}
 	
 	public void End()
@@ -103,8 +105,7 @@ public class CountDown : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Reached only by message, since it is private; there is no call here that sets countDownFlag
-	/// back to true.
+	/// Reached only by message, since it is private; Init (on enable) starts the count again.
 	/// </summary>
 	void CountDownStop()
 	{

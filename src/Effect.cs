@@ -46,13 +46,12 @@ public class Effect : MonoBehaviour
 			return;
 		}
 		
-		for(int i = 0;i < effectLevel.Count - 1; i++)
+		for(int i = 0;i < effectLevel.Count; i++)
 		{
-			if(effectLevel[i] != null && effectLevel[i + 1] != null)
+			if(effectLevel[i] != null && (i == effectLevel.Count - 1 || effectLevel[i + 1] != null))
 			{
 				if(effectLevel[i].combo <= combo
-					&& combo < effectLevel[i+1].combo
-					|| i == effectLevel.Count - 2 && effectLevel[i+1].combo <= combo)
+					&& (i == effectLevel.Count - 1 || combo < effectLevel[i+1].combo))
 				{
 					if(sprite != null)
 					{
@@ -60,7 +59,7 @@ public class Effect : MonoBehaviour
 						color.Reset();
 						color.enabled = false;
 						
-						sprite.spriteName = effectLevel[combo < effectLevel[i+1].combo ? i : i + 1].spriteName;
+						sprite.spriteName = effectLevel[i].spriteName;
 						
 						// Sizes the sprite to its atlas pixel size so it is not stretched.
 						sprite.gameObject.transform.localScale = new Vector3(sprite.outerUV.width * sprite.mainTexture.width, sprite.outerUV.height * sprite.mainTexture.height, sprite.gameObject.transform.localScale.z);

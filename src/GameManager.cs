@@ -17,6 +17,8 @@ public class GameManager : MonoBehaviour
 	public Window menuWindow;
 	
 	bool timeStopTemp;
+	// Set from Stop until StopFinish, so that only the first Stop saves the timer's state.
+	bool timeStopTempFlag;
 	
 	public TimeGauge timeGauge;
 	
@@ -93,8 +95,12 @@ public class GameManager : MonoBehaviour
 		blockManager.stopFlag = true;
 		
 		// Keeps the timer's own stopped state so that StopFinish restores it rather than always
-		// starting it.
-		timeStopTemp = timeGauge.stop;
+		// starting it; a second Stop (Escape with the menu open) keeps what the first one saved.
+		if(!timeStopTempFlag)
+		{
+			timeStopTemp = timeGauge.stop;
+			timeStopTempFlag = true;
+		}
 		
 		timeGauge.stop = true;
 	}
@@ -107,6 +113,7 @@ public class GameManager : MonoBehaviour
 		blockManager.stopFlag = false;
 		
 		timeGauge.stop = timeStopTemp;
+		timeStopTempFlag = false;
 	}
 	
 	#endregion

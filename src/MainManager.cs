@@ -511,7 +511,7 @@ public class MainManager : MonoBehaviour
 					InterstitialAdManager.Instance.AutoShowCreate();
 				} else {
 					// さらにここで半額オファー表示確立
-					if (UnityEngine.Random.Range(0, 100 - tempAd.percentage) < instance.GetAdFlag(7).percentage) {
+					if (instance.GetAdFlag(7) != null && UnityEngine.Random.Range(0, 100 - tempAd.percentage) < instance.GetAdFlag(7).percentage) {
 						ExchangerPluginAndroid.ShowFullScreen(false, false);
 					}
 				}

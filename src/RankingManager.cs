@@ -250,8 +250,8 @@ public class RankingManager : MonoBehaviour
 
 	void LoadWebDataSuccess()
 	{
-		// A null result leaves the loading window open and the operation kept.
-		if( operation.GetJson<RankList>() == null ) return;
+		// An answer that is no rank list is handled as a failed load.
+		if( operation.GetJson<RankList>() == null ) { LoadWebDataFailure(); return; }
 		rankList = operation.GetJson<RankList>();
 
 		operation = null;

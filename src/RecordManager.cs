@@ -209,8 +209,7 @@ public class RecordManager : MonoBehaviour
 		for( int h = 0; h < trophyIndexList.Count; ++h )
 		{
 			tempVec = trophyIndexList[h].transform.localPosition;
-			// Trophy rows use recordIndexHeight as their spacing too.
-			tempVec.y = trophyIndexOriginal.transform.localPosition.y - (h * recordIndexHeight);
+			tempVec.y = trophyIndexOriginal.transform.localPosition.y - (h * trophyIndexHeight);
 			trophyIndexList[h].transform.localPosition = tempVec;
 		}
 

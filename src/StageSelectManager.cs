@@ -166,8 +166,8 @@ public class StageSelectManager : MonoBehaviour
     {
         if (firstFlag == true)
         {
-            // Stars count minus one, so with 12 stages cleared the camera targets stage 11.
-            WorldManager.SetStageNumber(WorldManager.GetStarsCount() - 1);
+            // The newest cleared stage: with 12 stages cleared the camera targets stage 12.
+            WorldManager.SetStageNumber(WorldManager.GetStarsCount());
             firstFlag = false;
         }
 

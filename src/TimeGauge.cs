@@ -54,10 +54,10 @@ public class TimeGauge : MonoBehaviour
 		
 		if(addTimeLabelAlpha > 0){
 			addTimeLabelAlpha -= labelFadeSpeed * Time.deltaTime;
-			addTimeLabel.color = new Color(1, 1, 1, addTimeLabelAlpha);
+			if(addTimeLabel != null) addTimeLabel.color = new Color(1, 1, 1, addTimeLabelAlpha);
 		}else{
 			addTimeLabelAlpha = 0;
-			addTimeLabel.text = string.Empty;
+			if(addTimeLabel != null) addTimeLabel.text = string.Empty;
 			addTime = 0;
 		}
 		

@@ -194,7 +194,8 @@ public class MainTests
 		}
 	}
 
-	// Job 3: the start interstitial follows ad 1's 30% (then the offer ad 7's 20% of the rest).
+	// Job 3: the start interstitial follows ad 1's 30% (then the offer ad 7's 20% of the rest, when
+	// the list has ad 7).
 	[Fact]
 	public void StartInterstitialFollowsAdOne()
 	{
@@ -213,6 +214,16 @@ public class MainTests
 			string shown = (InterstitialAdManager.count - ads == 1 ? "ad" : "") + (ExchangerPluginAndroid.count - offers == 1 ? "offer" : "");
 			Assert.Equal(expected[i], shown);
 		}
+
+		// With no ad 7 in the list the offer is not drawn, and ad 4's More address is still set.
+		JObject list = JObject.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), "ads.json")));
+		list["adList"].Last.Remove();
+		using OnePathServer server = new OnePathServer("loadAdStatus") { body = list.ToString() };
+		Environment.SetEnvironmentVariable("GAME_SEED", "2");
+		TitleManager.moreUrl = null;
+		play.player.Boot();
+		play.Frames(5);
+		Assert.Equal("http://example.com/more", TitleManager.moreUrl);
 	}
 
 	// Job 3: with the server out of reach the start interstitial still shows.
@@ -371,15 +382,17 @@ public class MainTests
 	}
 
 	/// <summary>
-	/// A server that answers only loadIncentiveFlgResource, with the list a test sets.
+	/// A server that answers only the path ending with the given name, with the body a test sets.
 	/// </summary>
-	sealed class IncentiveServer : IDisposable
+	internal sealed class OnePathServer : IDisposable
 	{
 		readonly HttpListener listener = new HttpListener();
+		readonly string path;
 		public string body;
 
-		public IncentiveServer()
+		public OnePathServer(string path)
 		{
+			this.path = path;
 			int port = Program.FreePort();
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 			listener.Start();
@@ -395,7 +408,7 @@ public class MainTests
 				{
 					HttpListenerContext context = listener.GetContext();
 					context.Request.InputStream.CopyTo(Stream.Null);
-					if (context.Request.Url.AbsolutePath.EndsWith("loadIncentiveFlgResource"))
+					if (context.Request.Url.AbsolutePath.EndsWith(path))
 					{
 						byte[] bytes = Encoding.UTF8.GetBytes(body);
 						context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -424,7 +437,7 @@ public class MainTests
 	public void IncentiveIntervalAndOneTimeRules()
 	{
 		using Play play = new Play();
-		using IncentiveServer server = new IncentiveServer();
+		using OnePathServer server = new OnePathServer("loadIncentiveFlgResource");
 		Func<int, int, int, int, bool> boot = (loginTotal, intervalType, volume, oneTime) =>
 		{
 			Data.loginTotal = loginTotal;

@@ -110,8 +110,9 @@ public class PartsTests
 		Seconds(gauge.restTime / gauge.speed + 2, 0.5f);
 	}
 
-	// Job 19: a tap starts the clock; a release scores and adds time; the threshold levels up;
-	// time out posts the score and ranks it locally (inserted and appended, one date format).
+	// Job 19: a tap starts the clock, which Resume after two Escapes keeps running; a release
+	// scores and adds time; the threshold levels up; time out posts the score and ranks it
+	// locally (inserted and appended, one date format).
 	[Fact]
 	public void ClassicTimerLevelUpAndTimeOut()
 	{
@@ -122,6 +123,8 @@ public class PartsTests
 		Assert.Equal("100%", Label(play, "TimeGauge/restTimeLabel"));
 		play.Run("tap 8 8", "frames 60");
 		Assert.InRange(int.Parse(Label(play, "TimeGauge/restTimeLabel").TrimEnd('%')), 96, 98);
+		play.Run("key escape", "key escape", "frames 30", "click ResumeButton");
+		Assert.False(gauge.stop);
 
 		// 264 plus a six-block release (36) lands on the first threshold, 300.
 		score.currentValue = 264;

@@ -266,7 +266,8 @@ public class SelectTests : IDisposable
 
 	/// <summary>
 	/// The local tab lists the saved scores; World loads the server's list for the period chosen;
-	/// the saved name goes to the server; a server error falls back to local with its message.
+	/// the saved name goes to the server; a server error, or an answer that is no list, falls back to
+	/// local with its message.
 	/// </summary>
 	[Fact]
 	public void RankingLists()
@@ -309,6 +310,10 @@ public class SelectTests : IDisposable
 		Assert.True(manager.messageWindow.activeSelf);
 		Assert.False(Shown("localFilter"));
 		Assert.Equal("Ann 500pt, Bob 300pt", Rows());
+
+		using MainTests.OnePathServer server = new MainTests.OnePathServer("loadRankingList") { body = "oops" };
+		play.Run("tap", "frames 1", "click WorldButton");
+		Until(play, () => manager.messageText.text == "Network error");
 	}
 
 	/// <summary>

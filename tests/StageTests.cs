@@ -152,14 +152,14 @@ public class StageTests
 	}
 
 	/// <summary>
-	/// A bounce costs nothing; a swap making three in a row costs a move, releases them, pulls their columns down and counts down the goal.
+	/// A drag onto a hinder lets the block go; a bounce costs nothing; a swap making three in a row costs a move, releases them, pulls their columns down and counts down the goal.
 	/// </summary>
 	[Fact]
 	public void SwapMatchesOrBounces()
 	{
 		using Play play = Stage(3);
-		BlockManager board = Paint("", "", "", "...1.0", "...0");
-		play.Run("swap 0 0 right");
+		BlockManager board = Paint("", "", "", "...1.0", "...0", "", "", "", "........H");
+		play.Run("swap 8 7 right", "swap 0 0 right");
 		Assert.Equal(Block.Status.Swap, board.blocks[0, 0].status);
 		play.Frames(40);
 		Assert.Equal(0, board.blocks[0, 0].blockColor);
