@@ -556,8 +556,8 @@ public class BlockManager : MonoBehaviour
 						// 'a', 'b' and 'c' give clear-block colours 0, 1 and 2. Blocks placed here
 						// are added to both the totals and the counts on the board, so a stage's
 						// own totals count only the ones still to drop in.
-						int type = stgData - 97;
-						this.blocks[i,j].ChangeBlockColor(type);
+						int color = stgData - 97;
+						this.blocks[i,j].ChangeBlockColor(color);
 						this.blocks[i,j].SetType((int)Type.Clear);
 						switch (stgData) {
 						case 'a':
@@ -1719,9 +1719,9 @@ public class BlockManager : MonoBehaviour
 					}
 				}
 				if (flag) {
-					int num = Random.Range(0, hintBlockAList.Count);
-					hintBlockA = hintBlockAList[num];
-					hintBlockB = hintBlockBList[num];
+					int index = Random.Range(0, hintBlockAList.Count);
+					hintBlockA = hintBlockAList[index];
+					hintBlockB = hintBlockBList[index];
 					hintBlockAList.Clear();
 					hintBlockBList.Clear();
 				} else {

@@ -34,37 +34,37 @@ public class DropItem : MonoBehaviour {
 	/// </summary>
 	void OnClick()
 	{
-		Vector3 oppintPos;
+		Vector3 targetPos;
 		
 		//コイン獲得(確立85％で250)
 		if(Random.Range(0, 100) < 85)
 		{
 			itemType = ItemType.Coin_A;
-			oppintPos = coin.transform.position + (Vector3.back * 10f);
+			targetPos = coin.transform.position + (Vector3.back * 10f);
 		}
 		//コイン獲得(確立10％で1500)
 		else if(Random.Range(0, 15) < 10)
 		{
 			itemType = ItemType.Coin_B;			
-			oppintPos = coin.transform.position + (Vector3.back * 10f);
+			targetPos = coin.transform.position + (Vector3.back * 10f);
 		}
 		//エネルギー獲得(確立80％で10)
 		else if(Random.Range(0, 5) < 4)
 		{
 			itemType = ItemType.Energy_A;
-			oppintPos = energyPoint.transform.position + (Vector3.back * 10f);
+			targetPos = energyPoint.transform.position + (Vector3.back * 10f);
 		}
 		//エネルギー獲得(確立20％で50)
 		else
 		{
 			itemType = ItemType.Energy_B;
-			oppintPos = energyPoint.transform.position + (Vector3.back * 10f);
+			targetPos = energyPoint.transform.position + (Vector3.back * 10f);
 		}
 		
 		Hashtable _iTweenData = new Hashtable();
-		_iTweenData.Add ("x", oppintPos.x);
-		_iTweenData.Add ("y", oppintPos.y);
-		_iTweenData.Add ("z", oppintPos.z);
+		_iTweenData.Add ("x", targetPos.x);
+		_iTweenData.Add ("y", targetPos.y);
+		_iTweenData.Add ("z", targetPos.z);
 		_iTweenData.Add("time", 1);
 		_iTweenData.Add("oncomplete", "GetTweenEnd");
 		_iTweenData.Add("easetype", iTween.EaseType.easeInBack);

@@ -176,9 +176,9 @@ public class GameManager : MonoBehaviour
 		else
 		{
 			//デフォルト
-			int j = 0;
+			int percentage = 0;
 			if(DontDestroySingleton<InterstitialAdManager>.Instance != null
-			   && Random.Range (0, 100) < j)
+			   && Random.Range (0, 100) < percentage)
 			{
 				DontDestroySingleton<InterstitialAdManager>.Instance.AutoShowCreate();
 			}

@@ -111,7 +111,7 @@ public class LoginBonus : MonoBehaviour
 		// A failed request does nothing, so the window stays hidden.
 		loginBonusOperation = JsonManager.Create(URL.UtilFlags,
 			LoginBonusFlagSuccess,
-			LoginBonusFlaggFailure,
+			LoginBonusFlagFailure,
 			"device_id", Global.deviceId, 
 			"country_code", Global.country.ToLower()
 			);
@@ -145,7 +145,7 @@ public class LoginBonus : MonoBehaviour
 		}
 	}
 	
-	private void LoginBonusFlaggFailure()
+	private void LoginBonusFlagFailure()
 	{
 	}
 	
@@ -193,9 +193,9 @@ public class LoginBonus : MonoBehaviour
 		SaveData.instance.data.intDataList[0]++;
 						
 		//ドロップアイテム（パーツ集め）
-		ModeSelectManager obj = FindObjectOfType(typeof(ModeSelectManager)) as ModeSelectManager;
+		ModeSelectManager modeSelectManager = FindObjectOfType(typeof(ModeSelectManager)) as ModeSelectManager;
 		// Needs a ModeSelectManager in the scene.
-		obj.CreateDropItem();
+		modeSelectManager.CreateDropItem();
 		
 		
 		//連続ログイン

@@ -448,12 +448,12 @@ public class MainManager : MonoBehaviour
 		}
 		sendUserStatus = false;
 		// JSON通信を受け取る
-		UserStatus json2 = userStatusOperation.GetJson<UserStatus>();
+		UserStatus serverStatus = userStatusOperation.GetJson<UserStatus>();
 		// ステージ情報同期処理
-		if (json2 == null) {
+		if (serverStatus == null) {
 			return;
 		}
-		int stageTotal = int.Parse(json2.user_state01);
+		int stageTotal = int.Parse(serverStatus.user_state01);
 		for (int i = 0;i < stageTotal;i++) {
 			if (SaveData.instance.data.stageStars.Count < stageTotal) {
 				SaveData.instance.data.stageStars.Add(1);
@@ -461,7 +461,7 @@ public class MainManager : MonoBehaviour
 				break;
 			}
 		}
-		int difficultTotal = int.Parse(json2.user_state04);
+		int difficultTotal = int.Parse(serverStatus.user_state04);
 		for (int i = 0;i < difficultTotal;i++) {
 			if (SaveData.instance.stageStarsData.difficult.Count < difficultTotal) {
 				SaveData.instance.stageStarsData.difficult.Add(1);

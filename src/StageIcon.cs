@@ -38,8 +38,8 @@ public class StageIcon : MonoBehaviour
 	
 	private void LoadStage(){
         WorldManager.SetStageNumber(stageIndex);		
-		StageSelectManager SScript = (StageSelectManager)FindObjectOfType(typeof(StageSelectManager));
-		SScript.OpenReadyWindow(clearFlag);
+		StageSelectManager stageSelectManager = (StageSelectManager)FindObjectOfType(typeof(StageSelectManager));
+		stageSelectManager.OpenReadyWindow(clearFlag);
     }
 
     private void InitStageIndex(){
@@ -90,8 +90,8 @@ public class StageIcon : MonoBehaviour
                 if (MonsterData.attributeArray[i].unlockStage == stageIndex &&
                     MonsterData.attributeArray[i].unlockStage > WorldManager.GetStarsCount())
                 {
-                    StageSelectManager SScript = (StageSelectManager)FindObjectOfType(typeof(StageSelectManager));
-                    ParticleSystem particle = Instantiate(SScript.iconParticle) as ParticleSystem;
+                    StageSelectManager stageSelectManager = (StageSelectManager)FindObjectOfType(typeof(StageSelectManager));
+                    ParticleSystem particle = Instantiate(stageSelectManager.iconParticle) as ParticleSystem;
                     // The particle is moved 5 units along -z so it draws in front of the icon.
                     particle.transform.position = sprite.transform.position + Vector3.back * 5;
                     particle.Play();
@@ -107,8 +107,8 @@ public class StageIcon : MonoBehaviour
                 if (MonsterData.attributeArray[i].unlockStage - 2000 == stageIndex &&
                     MonsterData.attributeArray[i].unlockStage - 2000 > WorldManager.GetStarsCount())
                 {
-                    StageSelectManager SScript = (StageSelectManager)FindObjectOfType(typeof(StageSelectManager));
-                    ParticleSystem particle = Instantiate(SScript.iconParticle) as ParticleSystem;
+                    StageSelectManager stageSelectManager = (StageSelectManager)FindObjectOfType(typeof(StageSelectManager));
+                    ParticleSystem particle = Instantiate(stageSelectManager.iconParticle) as ParticleSystem;
                     particle.transform.position = sprite.transform.position + Vector3.back * 5;
                     particle.Play();
                 }
@@ -158,11 +158,11 @@ public class StageIcon : MonoBehaviour
 			touch.sendObjects[0].sendObject = gameObject;
 			touch.sendObjects[0].methodName = "LoadStage";
 			
-			ObveZa.Android.Analytics.AnalyticsButton analButton = gameObject.AddComponent<ObveZa.Android.Analytics.AnalyticsButton>();
+			ObveZa.Android.Analytics.AnalyticsButton analyticsButton = gameObject.AddComponent<ObveZa.Android.Analytics.AnalyticsButton>();
 				// The label is zero-padded to three digits, e.g. stage 7 gives "Stage_007".
-				analButton.label = "Stage_" + (stageIndex).ToString("000");
-				analButton.category = "StageSelect";
-				analButton.action = "Click";
+				analyticsButton.label = "Stage_" + (stageIndex).ToString("000");
+				analyticsButton.category = "StageSelect";
+				analyticsButton.action = "Click";
 
         } else {
 			if(!lockIcon.activeSelf){

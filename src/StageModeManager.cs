@@ -95,7 +95,7 @@ public class StageModeManager : GameManager
 	float wakuTimer = 0;
 	int starCount = 0;
 
-	List<GameObject> startList = new List<GameObject>();
+	List<GameObject> starList = new List<GameObject>();
 
 	//facebook
 	public MessageWindow facebookSendWindow;
@@ -206,16 +206,16 @@ public class StageModeManager : GameManager
 			
 			//get Coin
 			int cycle = stageNumber / 20;
-			float durability = getCoinBase;
-			float addStarBounus = 0;
+			float getCoin = getCoinBase;
+			float addStarBonus = 0;
 			for(int i = 0; i < cycle; i++)
 			{
-				durability *= 1.1f;
+				getCoin *= 1.1f;
 			}
 			if(addStar == 2)
-				addStarBounus = durability * 0.1f;
+				addStarBonus = getCoin * 0.1f;
 			else if(addStar == 3)
-				addStarBounus = durability * 0.2f;
+				addStarBonus = getCoin * 0.2f;
 
 			Debug.Log ("Stqg"+stageNumber);
 
@@ -224,13 +224,13 @@ public class StageModeManager : GameManager
 			// bonus is worked out before this cut, so it is added at full size.
 			if(stageNumber <= starsCount)
 			{
-				durability *= stageNumber > 10 ? 0.25f : 0.05f;
+				getCoin *= stageNumber > 10 ? 0.25f : 0.05f;
 			}
-			durability += addStarBounus;
+			getCoin += addStarBonus;
 			// The amount is truncated to int once for the label, once for the coin total and once
 			// for the server, so all three show the same value.
-			getCoinLabel.text = ((int)durability).ToString() + " Coins Get!";
-			SaveData.instance.data.coin += (int)durability;
+			getCoinLabel.text = ((int)getCoin).ToString() + " Coins Get!";
+			SaveData.instance.data.coin += (int)getCoin;
 
 			//choco point
 			if(stageNumber%5 == 0 && stageNumber > starsCount)SaveData.instance.data.intDataList[0]++;
@@ -253,7 +253,7 @@ public class StageModeManager : GameManager
 				"action_state03", ((int)playTime).ToString(),
 				"user_state01", restTouch.ToString(),
 				"user_state02", restTouchTotal.ToString(),
-				"user_state03", ((int)durability).ToString(),
+				"user_state03", ((int)getCoin).ToString(),
 				"action_category", "4",
 				"app_ver", "5");
 			operation.Start ();
@@ -352,14 +352,14 @@ public class StageModeManager : GameManager
 		// A loss pays 15% of the same compounded base as a clear. Example: stage 20 gives 240 *
 		// 1.1 * 0.15 = 39.6, shown and saved as 39.
 		int cycle = WorldManager.GetStageNumber() / 20;
-		float durability = getCoinBase;
+		float getCoin = getCoinBase;
 		for(int i = 0; i < cycle; i++)
 		{
-			durability *= 1.1f;
+			getCoin *= 1.1f;
 		}
-		durability *= 0.15f;
-		getCoinLabel.text = ((int)durability).ToString() + " Coins Get!";
-		SaveData.instance.data.coin += (int)durability;
+		getCoin *= 0.15f;
+		getCoinLabel.text = ((int)getCoin).ToString() + " Coins Get!";
+		SaveData.instance.data.coin += (int)getCoin;
 
 
 		resultWindow.rankingSendFlag = false;
@@ -375,7 +375,7 @@ public class StageModeManager : GameManager
 			"action_state03", ((int)playTime).ToString(),
 			"user_state01", restTouch.ToString(),
 			"user_state02", restTouchTotal.ToString(),
-			"user_state03", ((int)durability).ToString(),
+			"user_state03", ((int)getCoin).ToString(),
 			"action_category", "5",
 			"app_ver", "5");
 		operation.Start();
@@ -1009,17 +1009,17 @@ public class StageModeManager : GameManager
 		if(starWaku.activeSelf)starWaku.SetActive(false);
 		for(int i = 0; i < 3; i++)
 		{
-			startList.Add(Instantiate(starBase) as GameObject);
+			starList.Add(Instantiate(starBase) as GameObject);
 			pos = starBase.transform.localPosition;
 			// The three stars sit at x, 0 and -x relative to the template position.
 			pos.x = pos.x * (1-i);
 
-			startList[i].transform.parent = starBase.transform.parent;
-			startList[i].transform.localScale = starBase.transform.localScale;
-			startList[i].transform.localRotation = starBase.transform.localRotation;
-			startList[i].transform.localPosition = pos;
+			starList[i].transform.parent = starBase.transform.parent;
+			starList[i].transform.localScale = starBase.transform.localScale;
+			starList[i].transform.localRotation = starBase.transform.localRotation;
+			starList[i].transform.localPosition = pos;
 			
-			startList[i].name = "star_" + (i+1);
+			starList[i].name = "star_" + (i+1);
 		}
 	}
 
@@ -1031,10 +1031,10 @@ public class StageModeManager : GameManager
 			starTimer += Time.deltaTime;
 			if(starTimer > starDiray)
 			{
-				if(!startList[starCount].activeSelf)startList[starCount].SetActive(true);
+				if(!starList[starCount].activeSelf)starList[starCount].SetActive(true);
 
 				//play sound
-				if(!SaveData.instance.data.muteFlag)startList[starCount].GetComponentInChildren<AudioSource>().Play();
+				if(!SaveData.instance.data.muteFlag)starList[starCount].GetComponentInChildren<AudioSource>().Play();
 
 				starCount++;
 				starTimer = 0;

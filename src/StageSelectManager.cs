@@ -499,17 +499,17 @@ public class StageSelectManager : MonoBehaviour
         {
             // Normal stages that are multiples of 20 need a total dragon rarity from wantRaritys
             // before play.
-            int i = wantRaritys[StageData.stageNumber / UNLOCK_SAME_COLOR_BUBBLE - 1];
-            if (MonsterManager.monstersRarityTotal < i)
+            int wantRarity = wantRaritys[StageData.stageNumber / UNLOCK_SAME_COLOR_BUBBLE - 1];
+            if (MonsterManager.monstersRarityTotal < wantRarity)
             {
                 levelCheckWindow.textMesh.maxLineCount = 2;
                 if (Global.country == "JP")
                 {
-                    levelCheckWindow.text = "このステージをプレイするには\nドラゴンの合計レア度が" + i + "必要です";
+                    levelCheckWindow.text = "このステージをプレイするには\nドラゴンの合計レア度が" + wantRarity + "必要です";
                 }
                 else
                 {
-                    levelCheckWindow.text = "Total rarity Dragon is\n" + i + " required to play this stage";
+                    levelCheckWindow.text = "Total rarity Dragon is\n" + wantRarity + " required to play this stage";
                 }
                     
                 // A return here leaves the life unspent.

@@ -225,7 +225,7 @@ public class Tutorial : MonoBehaviour
 		
         flag = true;
 		
-        stageModeManager.clearCallMethodList.Add(new CallMethod(gameObject, "FinishStage011", string.Empty));
+        stageModeManager.clearCallMethodList.Add(new CallMethod(gameObject, "FinishStage007", string.Empty));
 	}
 
 	private void UpdateStage007()
@@ -260,7 +260,7 @@ public class Tutorial : MonoBehaviour
 		}
 	}
 
-	private void FinishStage011()
+	private void FinishStage007()
 	{
 		// Same rule as stage 1: only reported before further stages have stars.
 		if (SaveData.instance.data.stageStars.Count <= 7)
