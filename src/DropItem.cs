@@ -76,23 +76,19 @@ public class DropItem : MonoBehaviour {
 		switch(itemType)
 		{
 		case ItemType.Coin_A:
-			int coin = 250;
-			SaveData.instance.data.coin += coin;
+			SaveData.instance.data.coin += 250;
 			break;
 			
 		case ItemType.Coin_B:
-			coin = 1500;
-			SaveData.instance.data.coin += coin;
+			SaveData.instance.data.coin += 1500;
 			break;
 			
 		case ItemType.Energy_A:
-			int ep = 10;
-			SaveData.instance.data.energyPoint += ep;
+			SaveData.instance.data.energyPoint += 10;
 			break;
 			
 		case ItemType.Energy_B:
-			ep = 50;
-			SaveData.instance.data.energyPoint += ep;
+			SaveData.instance.data.energyPoint += 50;
 			break;
 		}
 

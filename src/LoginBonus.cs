@@ -228,7 +228,7 @@ public class LoginBonus : MonoBehaviour
 			totalLabel.text = "Day " + SaveData.instance.data.totalLoginDay.ToString() + totalText2En;
 		}
 
-		particle = base.gameObject.transform.FindChild("Panel/Window/BonusParticle").gameObject;
+		particle = gameObject.transform.FindChild("Panel/Window/BonusParticle").gameObject;
 		
 		for(int i = 0; i < bonusTotalY; i++)
 		{

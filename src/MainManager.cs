@@ -395,7 +395,6 @@ public class MainManager : MonoBehaviour
 	}
 	private void SaveUserStatus() {
 		SaveUserStatus(false);
-		return;
 	}
 	private void SaveUserStatus(bool stageDataSendFlag) {
 		// user_state01 ステージの★情報
@@ -736,7 +735,7 @@ public class MainManager : MonoBehaviour
 		
 		// 表示タイプ(0 = 指定なし, 1 = 指定時間経過後, X = N回)
 		if ((attribute.intervalType == 0) &&(attribute.intervalVolume > 0)) { // ５秒とかの指定なし
-			dialogOpenTimer = (float)attribute.intervalVolume;
+			dialogOpenTimer = attribute.intervalVolume;
 		} else {// 操作後
 			informationDialog.Open();
 		}

@@ -213,7 +213,7 @@ public class Monster : MonoBehaviour
 		// Once hatched there is no next threshold, so the gauge shows an empty bar instead of
 		// dividing past the array.
 		if(attribute.level < MonsterData.attributeArray[id].wantExperienceArray.Length)
-			ratio = (float)attribute.experiencePoint / (float)MonsterData.attributeArray[id].wantExperienceArray[attribute.level] * levelGaugeDefaultScale.x;
+			ratio = (float)attribute.experiencePoint / MonsterData.attributeArray[id].wantExperienceArray[attribute.level] * levelGaugeDefaultScale.x;
 		levelGauge.transform.localScale = new Vector3(ratio, levelGaugeDefaultScale.y, levelGaugeDefaultScale.z);
 		
 		// level is zero-based, so the label shows it plus one.

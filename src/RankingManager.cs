@@ -16,8 +16,6 @@ public class RankingManager : MonoBehaviour
 		Yesterday
 	}
 
-	static Dictionary<string, int> em;
-
 	const int indexMax = 100;
 
 	List<RankingIndex> indexList = new List<RankingIndex>();

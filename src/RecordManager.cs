@@ -32,8 +32,6 @@ public class RecordManager : MonoBehaviour
 
 	float cameraDragColliderDefHeight;
 
-	static Dictionary<string, int> en;
-
 	List<RecordIndex> recordIndexList = new List<RecordIndex>();
 	List<TrophyIndex> trophyIndexList = new List<TrophyIndex>();
 

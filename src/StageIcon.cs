@@ -150,7 +150,7 @@ public class StageIcon : MonoBehaviour
                 }
             }
 			
-			TouchMessage touch = base.GetComponent<TouchMessage>();
+			TouchMessage touch = GetComponent<TouchMessage>();
 			// Slot 0 must exist before the target and method are written into it.
 			if(touch.sendObjects.Count <= 0){
 					touch.sendObjects.Add(new TouchMessage.SendObject());
@@ -160,7 +160,7 @@ public class StageIcon : MonoBehaviour
 			
 			ObveZa.Android.Analytics.AnalyticsButton analyticsButton = gameObject.AddComponent<ObveZa.Android.Analytics.AnalyticsButton>();
 				// The label is zero-padded to three digits, e.g. stage 7 gives "Stage_007".
-				analyticsButton.label = "Stage_" + (stageIndex).ToString("000");
+				analyticsButton.label = "Stage_" + stageIndex.ToString("000");
 				analyticsButton.category = "StageSelect";
 				analyticsButton.action = "Click";
 

@@ -177,7 +177,7 @@ public class StageSelectManager : MonoBehaviour
         vecTemp.x = Screen.width * 1.5f;
         // Grows the area with the number of icons; with 10 template icons, 100 copies and a 100
         // per world, this adds copyOffsetY * 10, one offset per row of copies.
-        vecTemp.y += copyOffsetY * ((float)stageIcons.Count * ((float)stageIconsAll.Count / (float)activeStageCount));
+        vecTemp.y += copyOffsetY * (stageIcons.Count * ((float)stageIconsAll.Count / activeStageCount));
         cameraDragCollider.transform.localScale = vecTemp;
 
         //Setting of dragCamera to move last stage
