@@ -421,18 +421,17 @@ public class BlockManager : MonoBehaviour
 		}
 		if (stageNumber != -1 && firstCreate) {
 			// Each stage takes 13 consecutive fields in stageData, and stage numbers start at 1.
-			// For example, stage 2 uses fields 13 to 25. Offset 0 is the colour count, 2 is the
-			// clear-block cap, 3 to 5 are the A/B/C totals, and 12 is the layout string.
-			blockColorTotal = int.Parse(stageData[(stageNumber - 1) * 13]);
+			// For example, stage 2 uses fields 13 to 25.
+			blockColorTotal = int.Parse(stageData[(stageNumber - 1) * (int)StageData.DataOffset.Total + (int)StageData.DataOffset.ColorTotal]);
 			plateTotal = 0;
 			clearBlockAExist = 0;
 			clearBlockBExist = 0;
 			clearBlockCExist = 0;
 			clearBlockExist = 0;
-			clearBlockATotal = int.Parse(stageData[(stageNumber - 1) * 13 + 3]);
-			clearBlockBTotal = int.Parse(stageData[(stageNumber - 1) * 13 + 4]);
-			clearBlockCTotal = int.Parse(stageData[(stageNumber - 1) * 13 + 5]);
-			clearBlockExistMax = int.Parse(stageData[(stageNumber - 1) * 13 + 2]);
+			clearBlockATotal = int.Parse(stageData[(stageNumber - 1) * (int)StageData.DataOffset.Total + (int)StageData.DataOffset.ClearBlockA]);
+			clearBlockBTotal = int.Parse(stageData[(stageNumber - 1) * (int)StageData.DataOffset.Total + (int)StageData.DataOffset.ClearBlockB]);
+			clearBlockCTotal = int.Parse(stageData[(stageNumber - 1) * (int)StageData.DataOffset.Total + (int)StageData.DataOffset.ClearBlockC]);
+			clearBlockExistMax = int.Parse(stageData[(stageNumber - 1) * (int)StageData.DataOffset.Total + (int)StageData.DataOffset.ClearBlockMax]);
 			// When a stage has clear blocks to deliver, a cap of 0 or less is raised to 1, so that
 			// at most one can be on the board at a time.
 			if (clearBlockATotal > 0 || clearBlockBTotal > 0 || clearBlockCTotal > 0) {
@@ -525,19 +524,19 @@ public class BlockManager : MonoBehaviour
 					// The layout string is read row-major, one character per cell, so it needs at
 					// least blockTotalX * blockTotalY characters (81 on a 9x9 board). A character
 					// that matches no case below leaves the cell Normal.
-					char stgData = stageData[(stageNumber - 1) * 13 + 12][(j + (i * blockTotalX))];
+					char stgData = stageData[(stageNumber - 1) * (int)StageData.DataOffset.Total + (int)StageData.DataOffset.Layout][(j + (i * blockTotalX))];
 					if (stgData >= '0' && stgData <= '2') {//プレート
-						// '0'..'2' give a plate life of 0..2. Subtracting 51, 100, 97 or 54 in the
-						// branches below maps '3'..'5', 'd'..'f', 'a'..'c' and '6'..'8' onto the
-						// same 0..2 range.
-						int plate = stgData - 48;
+						// '0'..'2' give a plate life of 0..2. The branches below map '3'..'5',
+						// 'd'..'f', 'a'..'c' and '6'..'8' onto the same 0..2 range by subtracting the
+						// first character of each range.
+						int plate = stgData - '0';
 						this.blocks[i,j].SetPlateLife(plate);
 						if (plate > 0) {
 							plateTotal++;
 						}
 					} else
 					if (stgData >= '3' && stgData <= '5') {//プレートの上に蓋
-						int plate = stgData - 51;
+						int plate = stgData - '3';
 						this.blocks[i,j].SetPlateLife(plate);
 						if (plate > 0) {
 							plateTotal++;
@@ -545,7 +544,7 @@ public class BlockManager : MonoBehaviour
 						this.blocks[i,j].SetType((int)Type.Hinder);
 					} else
 					if (stgData >= 'd' && stgData <= 'f') {//プレートで隠す
-						int plate = stgData - 100;
+						int plate = stgData - 'd';
 						this.blocks[i,j].SetPlateLife(plate);
 						if (plate > 0) {
 							plateTotal++;
@@ -556,7 +555,7 @@ public class BlockManager : MonoBehaviour
 						// 'a', 'b' and 'c' give clear-block colours 0, 1 and 2. Blocks placed here
 						// are added to both the totals and the counts on the board, so a stage's
 						// own totals count only the ones still to drop in.
-						int color = stgData - 97;
+						int color = stgData - 'a';
 						this.blocks[i,j].ChangeBlockColor(color);
 						this.blocks[i,j].SetType((int)Type.Clear);
 						switch (stgData) {
@@ -576,7 +575,7 @@ public class BlockManager : MonoBehaviour
 						clearBlockExist++;
 					} else
 					if (stgData >= '6' && stgData <= '8') {//プレートの上で鍵
-						int plate = stgData - 54;
+						int plate = stgData - '6';
 						this.blocks[i,j].SetPlateLife(plate);
 						if (plate > 0) {
 							plateTotal++;

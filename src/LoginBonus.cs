@@ -112,8 +112,8 @@ public class LoginBonus : MonoBehaviour
 		loginBonusOperation = JsonManager.Create(URL.UtilFlags,
 			LoginBonusFlagSuccess,
 			LoginBonusFlagFailure,
-			"device_id", Global.deviceId, 
-			"country_code", Global.country.ToLower()
+			Post.DeviceID, Global.deviceId, 
+			Post.CountryCode, Global.country.ToLower()
 			);
 		loginBonusOperation.Start();
 	}
@@ -215,17 +215,17 @@ public class LoginBonus : MonoBehaviour
 		if(Global.country == "JP")
 		{
 			//ログインする度にラベルの中身が更新される
-			continueLabel.text = continueText1Jp + SaveData.instance.data.continueLoginTotal.ToString() + "日目";
+			continueLabel.text = continueText1Jp + SaveData.instance.data.continueLoginTotal.ToString() + continueText2Jp;
 			
 			//ログインする度にラベルの中身が更新される
-			totalLabel.text = totalText1Jp + SaveData.instance.data.totalLoginDay.ToString() + "日目";
+			totalLabel.text = totalText1Jp + SaveData.instance.data.totalLoginDay.ToString() + totalText2Jp;
 		}
 		else
 		{
-			continueLabel.text = "Day " + SaveData.instance.data.continueLoginTotal.ToString() + continueText2En;
+			continueLabel.text = continueText1En + SaveData.instance.data.continueLoginTotal.ToString() + continueText2En;
 			
 			//ログインする度にラベルの中身が更新される
-			totalLabel.text = "Day " + SaveData.instance.data.totalLoginDay.ToString() + totalText2En;
+			totalLabel.text = totalText1En + SaveData.instance.data.totalLoginDay.ToString() + totalText2En;
 		}
 
 		particle = gameObject.transform.FindChild("Panel/Window/BonusParticle").gameObject;

@@ -315,7 +315,7 @@ public class MainManager : MonoBehaviour
 	/// </summary>
 	private void InitChancePoint() {
 		// 差分時間を計算
-		SaveData.instance.data.addChanceTimer -= (System.DateTime.Now.Ticks - SaveData.instance.data.logoutTime) / 10000000;
+		SaveData.instance.data.addChanceTimer -= (System.DateTime.Now.Ticks - SaveData.instance.data.logoutTime) / System.TimeSpan.TicksPerSecond;
 		while (SaveData.instance.data.addChanceTimer < 0) {
 			if (SaveData.instance.data.chancePoint < SaveData.instance.data.chanceMax) {
 				SaveData.instance.data.chancePoint++;
@@ -404,27 +404,27 @@ public class MainManager : MonoBehaviour
 		if (stageDataSendFlag) {
 			// ステージ情報を送る場合の処理
 			userStatusOperation = JsonManager.Create(
-			"http://203.0.113.10:8080/dragonlifeweb/rest/user/updateUserStatus", 
+			URL.UpdateUserStatus, 
 			SaveUserStatusFinish,
-			"device_id", Global.deviceId, 
-			"country_code", Global.country, 
-			"user_name", SaveData.instance.data.userName,
-			"user_state01", SaveData.instance.data.stageStars.Count.ToString(),
-			"user_state02", SaveData.instance.data.playTime.ToString(),
-			"user_state03", MonsterManager.monstersRarityTotal.ToString(),
-			"user_state04", SaveData.instance.stageStarsData.difficult.Count.ToString(),
-			"app_ver", "5");
+			Post.DeviceID, Global.deviceId, 
+			Post.CountryCode, Global.country, 
+			Post.UserName, SaveData.instance.data.userName,
+			Post.UserState1, SaveData.instance.data.stageStars.Count.ToString(),
+			Post.UserState2, SaveData.instance.data.playTime.ToString(),
+			Post.UserState3, MonsterManager.monstersRarityTotal.ToString(),
+			Post.UserState4, SaveData.instance.stageStarsData.difficult.Count.ToString(),
+			Post.AppVerStr, Post.AppVer);
 		} else {
 			// JSON通信の作成
 			userStatusOperation = JsonManager.Create(
-			"http://203.0.113.10:8080/dragonlifeweb/rest/user/updateUserStatus", 
+			URL.UpdateUserStatus, 
 			SaveUserStatusFinish,
-			"device_id", Global.deviceId, 
-			"country_code", Global.country, 
-			"user_name", SaveData.instance.data.userName,
-			"user_state02", SaveData.instance.data.playTime.ToString(),
-			"user_state03", MonsterManager.monstersRarityTotal.ToString(),
-			"app_ver", "5");
+			Post.DeviceID, Global.deviceId, 
+			Post.CountryCode, Global.country, 
+			Post.UserName, SaveData.instance.data.userName,
+			Post.UserState2, SaveData.instance.data.playTime.ToString(),
+			Post.UserState3, MonsterManager.monstersRarityTotal.ToString(),
+			Post.AppVerStr, Post.AppVer);
 		}
 		// JSON通信を送る
 		userStatusOperation.Start();
@@ -481,10 +481,10 @@ public class MainManager : MonoBehaviour
 		
 		// 広告フラグの読み込み処理
 		adStatusOperation =　JsonManager.Create( // JSON通信をする
-		"http://203.0.113.10:8080/dragonlifeweb/rest/user/loadAdStatus", 
+		URL.LoadAdStatus, 
 		LoadAdvertisementFlagSuccess, LoadAdvertisementFlagFailure,
-		"device_id", Global.deviceId, 
-		"country_code", Global.country);
+		Post.DeviceID, Global.deviceId, 
+		Post.CountryCode, Global.country);
 		adStatusOperation.Start(); // 広告収入設定取得処理開始
 
 		// Androidのバックボタン
@@ -599,9 +599,9 @@ public class MainManager : MonoBehaviour
 	private void InitFirstLogin() {
 		if (SaveData.instance.data.loginTotal == 1) {
 			firstLoginOperation = JsonManager.Create(
-			"http://203.0.113.10:8080/dragonlifeweb/rest/history/insertUserAction", 
-			"device_id", Global.deviceId, 
-			"action_category", "0");
+			URL.InsertUserAction, 
+			Post.DeviceID, Global.deviceId, 
+			Post.ActionCategory, "0");
 			firstLoginOperation.Start();
 		}
 	}
@@ -627,10 +627,10 @@ public class MainManager : MonoBehaviour
 		SaveData.instance.Save ();
 		
 		userLoginOperation = JsonManager.Create(
-		"http://203.0.113.10:8080/dragonlifeweb/rest/history/insertUserLogin", SaveUserLoginSuccess, SaveUserLoginFailure,
-		"device_id", Global.deviceId, 
-		"total_playtime", ((int)Time.realtimeSinceStartup - startTime).ToString(), 
-		"app_ver", "5");
+		URL.InsertUserLogin, SaveUserLoginSuccess, SaveUserLoginFailure,
+		Post.DeviceID, Global.deviceId, 
+		Post.TotalPlaytime, ((int)Time.realtimeSinceStartup - startTime).ToString(), 
+		Post.AppVerStr, Post.AppVer);
 		userLoginOperation.Start();
 	}
 	/// <summary>
@@ -659,10 +659,10 @@ public class MainManager : MonoBehaviour
 		incentiveMessageEndFlags[dispType] = true;
 		incentiveDispType = dispType;
 		incentiveFlagOperation = JsonManager.Create(
-		"http://203.0.113.10:8080/dragonlifeweb/rest/user/loadIncentiveFlgResource", LoadIncentiveFlagSuccess, LoadIncentiveFlagFailure,
-		"device_id", Global.deviceId, 
-		"country_code", Global.country.ToLower(),
-		"disp_type", incentiveDispType.ToString()
+		URL.LoadIncentiveFlgResource, LoadIncentiveFlagSuccess, LoadIncentiveFlagFailure,
+		Post.DeviceID, Global.deviceId, 
+		Post.CountryCode, Global.country.ToLower(),
+		Post.DispType, incentiveDispType.ToString()
 		);
 		incentiveFlagOperation.Start();
 		

@@ -235,13 +235,13 @@ public class RankingManager : MonoBehaviour
 
 	void LoadWebData()
 	{
-		operation = JsonManager.Create( "http://203.0.113.10:8080/dragonlifeweb/rest/battle/loadRankingList",
+		operation = JsonManager.Create( URL.LoadRankingList,
 		                                LoadWebDataSuccess,
 		                                LoadWebDataFailure,
-		                                "device_id", Global.deviceId,
-		                                "country_code", Global.country,
-		                                "period", ((int)period).ToString(),
-		                                "sort_type", "2");
+		                                Post.DeviceID, Global.deviceId,
+		                                Post.CountryCode, Global.country,
+		                                Post.Period, ((int)period).ToString(),
+		                                Post.SortType, "2");
 		operation.Start();
 		OpenMessageWindow("Loading...", true);
 	}

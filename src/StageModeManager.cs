@@ -246,16 +246,16 @@ public class StageModeManager : GameManager
 			}
 			//save to server
 			JsonOperation operation = JsonManager.Create(
-				"http://203.0.113.10:8080/dragonlifeweb/rest/history/insertUserAction",
-				"device_id", Global.deviceId,
-				"action_state01", WorldManager.GetStageNumberAsServer().ToString(),
-				"action_state02", starTotal.ToString(),
-				"action_state03", ((int)playTime).ToString(),
-				"user_state01", restTouch.ToString(),
-				"user_state02", restTouchTotal.ToString(),
-				"user_state03", ((int)getCoin).ToString(),
-				"action_category", "4",
-				"app_ver", "5");
+				URL.InsertUserAction,
+				Post.DeviceID, Global.deviceId,
+				Post.ActionState01, WorldManager.GetStageNumberAsServer().ToString(),
+				Post.ActionState02, starTotal.ToString(),
+				Post.ActionState03, ((int)playTime).ToString(),
+				Post.UserState1, restTouch.ToString(),
+				Post.UserState2, restTouchTotal.ToString(),
+				Post.UserState3, ((int)getCoin).ToString(),
+				Post.ActionCategory, "4",
+				Post.AppVerStr, Post.AppVer);
 			operation.Start ();
 
 
@@ -368,16 +368,16 @@ public class StageModeManager : GameManager
 		if(!resultWindow.gameObject.activeSelf)resultWindow.gameObject.SetActive(true);
 
 		JsonOperation operation = JsonManager.Create(
-			"http://203.0.113.10:8080/dragonlifeweb/rest/history/insertUserAction",
-			"device_id", Global.deviceId,
-			"action_state01", WorldManager.GetStageNumberAsServer().ToString(),
-			"action_state02", 0.ToString(),
-			"action_state03", ((int)playTime).ToString(),
-			"user_state01", restTouch.ToString(),
-			"user_state02", restTouchTotal.ToString(),
-			"user_state03", ((int)getCoin).ToString(),
-			"action_category", "5",
-			"app_ver", "5");
+			URL.InsertUserAction,
+			Post.DeviceID, Global.deviceId,
+			Post.ActionState01, WorldManager.GetStageNumberAsServer().ToString(),
+			Post.ActionState02, 0.ToString(),
+			Post.ActionState03, ((int)playTime).ToString(),
+			Post.UserState1, restTouch.ToString(),
+			Post.UserState2, restTouchTotal.ToString(),
+			Post.UserState3, ((int)getCoin).ToString(),
+			Post.ActionCategory, "5",
+			Post.AppVerStr, Post.AppVer);
 		operation.Start();
 
 		resultWindow.Open();
@@ -677,18 +677,18 @@ public class StageModeManager : GameManager
 			continueWindow.text = Global.country == "JP" ? message1Jp : message1En;
 
 			JsonOperation operation = JsonManager.Create(
-				"http://203.0.113.10:8080/dragonlifeweb/rest/history/insertUserItems",
-				"device_id", Global.deviceId,
-				"item_category", 3.ToString(),
-				"item_id", WorldManager.GetStageNumberAsServer().ToString(),
-				"coin_type", "1",
-				"coin_usage", "0",
-				"coin_before", SaveData.instance.data.coin.ToString(),
-				"coin_after", SaveData.instance.data.coin.ToString(),
-				"user_state01", restTouch.ToString(),
-				"user_state02", (SaveData.instance.data.continuePoint+1).ToString(),
-				"user_state03", SaveData.instance.data.continuePoint.ToString(),
-				"app_ver", "5");
+				URL.InsertUserItems,
+				Post.DeviceID, Global.deviceId,
+				Post.ItemCategory, 3.ToString(),
+				Post.ItemId, WorldManager.GetStageNumberAsServer().ToString(),
+				Post.CoinType, "1",
+				Post.CoinUsage, "0",
+				Post.CoinBefore, SaveData.instance.data.coin.ToString(),
+				Post.CoinAfter, SaveData.instance.data.coin.ToString(),
+				Post.UserState1, restTouch.ToString(),
+				Post.UserState2, (SaveData.instance.data.continuePoint+1).ToString(),
+				Post.UserState3, SaveData.instance.data.continuePoint.ToString(),
+				Post.AppVerStr, Post.AppVer);
 			operation.Start();
 		}
 		else
@@ -836,18 +836,18 @@ public class StageModeManager : GameManager
 			useHammerFlag = false;
 
 			JsonOperation operation = JsonManager.Create(
-				"http://203.0.113.10:8080/dragonlifeweb/rest/history/insertUserItems",
-				"device_id", Global.deviceId,
-				"item_category", 11.ToString(),
-				"item_id", WorldManager.GetStageNumberAsServer().ToString(),
-				"coin_type", "1",
-				"coin_usage", "0",
-				"coin_before", SaveData.instance.data.coin.ToString(),
-				"coin_after", SaveData.instance.data.coin.ToString(),
-				"user_state01", restTouch.ToString(),
-				"user_state02", (SaveData.instance.data.hammerPoint+1).ToString(),
-				"user_state03", SaveData.instance.data.hammerPoint.ToString(),
-				"app_ver", "5");
+				URL.InsertUserItems,
+				Post.DeviceID, Global.deviceId,
+				Post.ItemCategory, 11.ToString(),
+				Post.ItemId, WorldManager.GetStageNumberAsServer().ToString(),
+				Post.CoinType, "1",
+				Post.CoinUsage, "0",
+				Post.CoinBefore, SaveData.instance.data.coin.ToString(),
+				Post.CoinAfter, SaveData.instance.data.coin.ToString(),
+				Post.UserState1, restTouch.ToString(),
+				Post.UserState2, (SaveData.instance.data.hammerPoint+1).ToString(),
+				Post.UserState3, SaveData.instance.data.hammerPoint.ToString(),
+				Post.AppVerStr, Post.AppVer);
 			operation.Start();
 		}
 	}
@@ -979,18 +979,18 @@ public class StageModeManager : GameManager
 			useRainbowFlag = false;
 
 			JsonOperation operation = JsonManager.Create(
-				"http://203.0.113.10:8080/dragonlifeweb/rest/history/insertUserItems",
-				"device_id", Global.deviceId,
-				"item_category", 12.ToString(),
-				"item_id", WorldManager.GetStageNumberAsServer().ToString(),
-				"coin_type", "1",
-				"coin_usage", "0",
-				"coin_before", SaveData.instance.data.coin.ToString(),
-				"coin_after", SaveData.instance.data.coin.ToString(),
-				"user_state01", restTouch.ToString(),
-				"user_state02", (SaveData.instance.data.rainbowPoint+1).ToString(),
-				"user_state03", SaveData.instance.data.rainbowPoint.ToString(),
-				"app_ver", "5");
+				URL.InsertUserItems,
+				Post.DeviceID, Global.deviceId,
+				Post.ItemCategory, 12.ToString(),
+				Post.ItemId, WorldManager.GetStageNumberAsServer().ToString(),
+				Post.CoinType, "1",
+				Post.CoinUsage, "0",
+				Post.CoinBefore, SaveData.instance.data.coin.ToString(),
+				Post.CoinAfter, SaveData.instance.data.coin.ToString(),
+				Post.UserState1, restTouch.ToString(),
+				Post.UserState2, (SaveData.instance.data.rainbowPoint+1).ToString(),
+				Post.UserState3, SaveData.instance.data.rainbowPoint.ToString(),
+				Post.AppVerStr, Post.AppVer);
 			operation.Start();
 		}
 	}

@@ -226,9 +226,9 @@ public class StageSelectManager : MonoBehaviour
 
         // This overwrites the count set just above; only lives above 5 are shown, as the surplus,
         // e.g. 7 lives shows "+2".
-        if (SaveData.instance.data.chancePoint > 5)
+        if (SaveData.instance.data.chancePoint > SaveData.ChanceMaxDefault)
         {
-            restLifeText.text = "+" + (SaveData.instance.data.chancePoint - 5);
+            restLifeText.text = "+" + (SaveData.instance.data.chancePoint - SaveData.ChanceMaxDefault);
         }
         else
         {

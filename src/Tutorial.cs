@@ -169,10 +169,10 @@ public class Tutorial : MonoBehaviour
 		// Only sent while this is the furthest stage cleared, so replays are not reported again.
 		if (SaveData.instance.data.stageStars.Count <= 1)
         {
-            operation = JsonManager.Create("http://203.0.113.10:8080/dragonlifeweb/rest/history/insertUserAction",
+            operation = JsonManager.Create(URL.InsertUserAction,
 								            new string[] { 
-												"device_id", Global.deviceId,
-												"action_category", "1"
+												Post.DeviceID, Global.deviceId,
+												Post.ActionCategory, "1"
 			});
 			operation.Start();
 		}
@@ -197,10 +197,10 @@ public class Tutorial : MonoBehaviour
 	{
 		if (SaveData.instance.data.stageStars.Count <= 2)
         {
-			operation = JsonManager.Create("http://203.0.113.10:8080/dragonlifeweb/rest/history/insertUserAction",
+			operation = JsonManager.Create(URL.InsertUserAction,
 								            new string[] { 
-												"device_id", Global.deviceId,
-												"action_category", "2"
+												Post.DeviceID, Global.deviceId,
+												Post.ActionCategory, "2"
 			});
 			operation.Start();
 		}
@@ -265,10 +265,10 @@ public class Tutorial : MonoBehaviour
 		// Same rule as stage 1: only reported before further stages have stars.
 		if (SaveData.instance.data.stageStars.Count <= 7)
         {
-			operation = JsonManager.Create("http://203.0.113.10:8080/dragonlifeweb/rest/history/insertUserAction",
+			operation = JsonManager.Create(URL.InsertUserAction,
 								            new string[] { 
-												"device_id", Global.deviceId,
-												"action_category", "3"
+												Post.DeviceID, Global.deviceId,
+												Post.ActionCategory, "3"
 			});
 			operation.Start();
 		}

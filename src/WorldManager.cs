@@ -111,7 +111,7 @@ public class WorldManager : MonoBehaviour
     public static string GetStageData(int stageNumber, StageData.DataOffset offset)
     {
         // Each stage takes 13 entries in the flat array; offset picks the field in that block.
-        return GetStageData()[13 * stageNumber + (int)offset];
+        return GetStageData()[(int)StageData.DataOffset.Total * stageNumber + (int)offset];
     }
 
     public static void SetStageNumber(int stageNumber)
